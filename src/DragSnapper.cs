@@ -4,6 +4,8 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 
+public enum SnapDirection{Horizontal, Vertical};
+
 public class DragSnapper : MonoBehaviour, IEndDragHandler, IBeginDragHandler {
 
 	public ScrollRect scrollRect;

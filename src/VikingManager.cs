@@ -607,7 +607,7 @@ public class VikingManager : MonoBehaviour
 	{
 		for (int i = 0; i < boat.Capacity + 1; i++)
 		{
-			board[boat.spotCol, boat.spotRow].GetComponent<VikingSpot>().resetSpot();
+			board[(int)boat.spotCoordinates[i].x, (int)boat.spotCoordinates[i].y].GetComponent<VikingSpot>().resetSpot();
 		}
 	}
 

@@ -1,0 +1,150 @@
+// The scenes and prefabs the scripts look up by name, with the field values the inspector holds.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static class Scenes
+{
+	public static void Register()
+	{
+		Engine.RegisterScene("InGame", InGame);
+		RegisterPrefabs();
+	}
+
+	static GameObject Make(string name, Transform parent = null, float x = 0f, float y = 0f)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.parent = parent;
+		go.transform.localPosition = new Vector3(x, y, 0f);
+		return go;
+	}
+
+	static T Add<T>(GameObject go, Action<T> set = null) where T : Component
+	{
+		T component = go.AddComponent<T>();
+		set?.Invoke(component);
+		return component;
+	}
+
+	static GameObject Label(string name, Transform parent, string text = "")
+	{
+		GameObject go = Make(name, parent);
+		Add<UILabel>(go, l => l.text = text);
+		return go;
+	}
+
+	static GameObject Sprite(string name, Transform parent, string spriteName)
+	{
+		GameObject go = Make(name, parent);
+		Add<UISprite>(go, s => s.spriteName = spriteName);
+		return go;
+	}
+
+	static GameObject NguiButton<T>(string name, Transform parent, Action<T> set) where T : Component
+	{
+		GameObject go = Sprite(name, parent, name);
+		Add<BoxCollider>(go);
+		Add(go, set);
+		return go;
+	}
+
+	static TextAsset Text(string name) { return Resources.Load<TextAsset>(name); }
+
+	static void InGame()
+	{
+		Add<Camera>(Make("Camera")).transform.localPosition = new Vector3(0f, 0f, -10f);
+		GameObject main = Make("Main");
+		Add<VikingManager>(main, m =>
+		{
+			m.GameAsset = Text("VikingLevels");
+			m.SaveVikingAsset = Text("VikingSave");
+			m.fileName = "viking_levelState";
+		});
+		Add<ChooseLevelViking>(main);
+		GameObject panel = Make("Panel", null, -0.29f, -0.125f);
+		panel.transform.localScale = new Vector3(0.0025f, 0.0025f, 1f);
+		Label("Level", null);
+		Label("Time", null);
+		Label("Info", null);
+		GameObject manager = Make("Manager");
+		Add<InterstitialAds>(manager);
+		Add<BannerAds>(manager);
+		Add<AudioSource>(Make("Background"));
+		Sprite("TransparentBack", null, "TransparentBack").transform.localScale = Vector3.zero;
+
+		GameObject popup = Make("FinishPopup");
+		Add<Animator>(popup, a => a.enabled = false);
+		Add<FinishPopupEndEvent>(popup);
+		for (int i = 1; i <= 3; i++)
+			Add<Animator>(Sprite("Star_" + i, popup.transform, "Star"), a => a.enabled = false);
+		Label("FinishTime", popup.transform);
+		Label("Move", popup.transform);
+		Label("Point", popup.transform);
+		Label("FinishTimeLabel", popup.transform, "SÜRE");
+		Label("MoveLabel", popup.transform, "HAMLE");
+		Label("PointLabel", popup.transform, "PUAN");
+		NguiButton<VikingButton>("RestartPopup", popup.transform, b => b.type = "restartPopup");
+		NguiButton<ReturnHome>("Home", popup.transform, null);
+		NguiButton<VikingButton>("Restart", null, b => b.type = "restart");
+		NguiButton<VikingButton>("Skip", null, b => b.type = "skip");
+
+		GameObject panel1 = Make("Panel1");
+		panel1.transform.localScale = Vector3.zero;
+		GameObject levelPanel = Make("LevelPanel", panel1.transform);
+		Add<TweenPosition>(levelPanel, t => { t.from = new Vector3(0f, -720f, 0f); t.to = Vector3.zero; t.enabled = false; });
+		for (int i = 1; i <= 16; i++)
+		{
+			GameObject button = Make("LevelButton" + i, levelPanel.transform, (i - 1) % 4 * 150f, -(i - 1) / 4 * 150f);
+			GameObject stars = Make("Stars", button.transform);
+			for (int s = 1; s <= 3; s++)
+				Sprite("Star" + s, stars.transform, "Empty_Star_Icon");
+			Sprite("LevelState", button.transform, "Lock");
+			Label("LevelLabel", button.transform, i.ToString());
+			Sprite("Bg", button.transform, "Unactive");
+		}
+		NguiButton<NavigateLevelsViking>("Left", levelPanel.transform, n => n.action = "left");
+		NguiButton<NavigateLevelsViking>("Right", levelPanel.transform, n => n.action = "right");
+
+		GameObject panel2 = Make("Panel2");
+		panel2.transform.localScale = Vector3.zero;
+		GameObject mainPanel = Make("MainPanel", panel2.transform);
+		Add<TweenPosition>(mainPanel, t => { t.from = new Vector3(0f, -720f, 0f); t.to = Vector3.zero; t.enabled = false; });
+		NguiButton<VikingButton>("MenuButton", mainPanel.transform, b => b.type = "MenuButton");
+		NguiButton<VikingButton>("NextLevelButton", mainPanel.transform, b => b.type = "nextLevelButton");
+	}
+
+	static void RegisterPrefabs()
+	{
+		Resources.Register(Add<VikingSpot>(Make("Spot")).gameObject);
+
+		GameObject viking = Make("Viking");
+		viking.tag = "Viking";
+		Add<Viking>(viking);
+		Add<AudioSource>(viking);
+		Sprite("Circle", viking.transform, "Circle");
+		GameObject animation = Sprite("Animation", viking.transform, "viking20001");
+		UIAtlas atlas = new UIAtlas();
+		atlas.spriteNames.AddRange(Enumerable.Range(1, 8).Select(i => "dusme000" + i));
+		atlas.spriteNames.AddRange(Enumerable.Range(1, 31).Select(i => "yukselme" + i.ToString("0000")));
+		atlas.spriteNames.Add("viking20001");
+		animation.GetComponent<UISprite>().atlas = atlas;
+		Add<UISpriteAnimation>(animation, a => a.namePrefix = "viking2");
+		Add<VikingPressed>(animation);
+		Add<BoxCollider>(animation);
+		Add<AnimateViking>(animation);
+		Resources.Register(viking);
+
+		foreach (string kind in new[] { "HL", "HR", "VU", "VD" })
+			for (int capacity = 1; capacity <= 2; capacity++)
+			{
+				GameObject boat = Make("Boat" + kind + capacity);
+				boat.tag = "Boat";
+				Add<Boat>(boat);
+				Add<AudioSource>(boat);
+				Make("Seat1", boat.transform);
+				Make("Seat2", boat.transform);
+				Resources.Register(boat);
+			}
+	}
+}
