@@ -31,6 +31,10 @@ public static class Host
 	public static void Start(string[] args)
 	{
 		Engine.Reset();
+		Application.systemLanguage = SystemLanguage.English;
+		Screen.width = 1280;
+		Screen.height = 720;
+		Screen.dpi = 160f;
 		string scene = "Dashboard";
 		int level = 1;
 		for (int i = 0; i + 1 < args.Length; i += 2)

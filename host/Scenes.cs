@@ -2,11 +2,13 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Scenes
 {
 	public static void Register()
 	{
+		Engine.RegisterScene("Dashboard", Dashboard);
 		Engine.RegisterScene("InGame", InGame);
 		RegisterPrefabs();
 	}
@@ -49,7 +51,71 @@ public static class Scenes
 		return go;
 	}
 
-	static TextAsset Text(string name) { return Resources.Load<TextAsset>(name); }
+	static TextAsset Asset(string name) { return Resources.Load<TextAsset>(name); }
+
+	static GameObject UiText(string name, Transform parent, string text = "")
+	{
+		GameObject go = Make(name, parent);
+		Add<Text>(go, t => t.text = text);
+		return go;
+	}
+
+	static GameObject UiButton(GameObject go, Action onClick)
+	{
+		Add<Button>(go, b => b.onClick.AddListener(onClick));
+		return go;
+	}
+
+	static void Dashboard()
+	{
+		Add<Camera>(Make("Camera")).transform.localPosition = new Vector3(0f, 0f, -10f);
+		Add<BannerAds>(Make("Background"));
+		GameObject levels = Make("LevelSelect");
+		ScrollLevel scroll = Add<ScrollLevel>(levels, s =>
+		{
+			s.GameAsset = Asset("VikingLevels");
+			s.SaveVikingAsset = Asset("VikingSave");
+		});
+		Add<SetCamera>(levels);
+		Add<Notification>(levels);
+		GameObject page = Make("LevelPage", Make("LevelPages").transform);
+		StartLevel first = null;
+		for (int i = 1; i <= 9; i++)
+		{
+			GameObject level = Make("Level_" + i, page.transform, (i - 1) % 3 * 200f, -(i - 1) / 3 * 200f);
+			GameObject back = Make("Back", level.transform);
+			StartLevel start = Add<StartLevel>(back);
+			first = first ?? start;
+			UiButton(back, start.start);
+			foreach (string image in new[] { "LockTrans", "Lock", "Star_1", "Star_2", "Star_3", "StarBack_1", "StarBack_2", "StarBack_3" })
+				Add<Image>(Make(image, level.transform));
+			UiText("Number", level.transform, i.ToString());
+		}
+		UiButton(Make("PreviousLevels"), scroll.previousLevelTable);
+		UiButton(Make("NextLevels"), scroll.nextLevelTable);
+
+		GameObject popup = Make("AdsPopup");
+		OpenAds ads = Add<OpenAds>(popup);
+		Add<Animator>(popup, a => a.enabled = false);
+		Add<AudioSource>(popup);
+		GameObject slot = Make("AdsSlot", null, -520f, -55f);
+		Add<Image>(slot);
+		UiButton(slot, () => ads.openPopup(1));
+		GameObject download = Make("Download", popup.transform);
+		DownloadButton downloadButton = Add<DownloadButton>(download);
+		UiButton(download, () => downloadButton.openApplication(1));
+		UiText("Text", download.transform);
+		foreach (string text in new[] { "Content", "FBText", "GameText", "NoAdText" })
+			UiText(text, popup.transform);
+		GameObject close = Make("Back", popup.transform);
+		Add<AudioSource>(close);
+		UiButton(close, ads.closePopup);
+
+		GameObject previous = Make("PlayPreviousPopup");
+		Add<Animator>(previous, a => a.enabled = false);
+		UiText("Message", previous.transform);
+		UiButton(Make("Close", previous.transform), first.closePlayPreviousPopup);
+	}
 
 	static void InGame()
 	{
@@ -57,8 +123,8 @@ public static class Scenes
 		GameObject main = Make("Main");
 		Add<VikingManager>(main, m =>
 		{
-			m.GameAsset = Text("VikingLevels");
-			m.SaveVikingAsset = Text("VikingSave");
+			m.GameAsset = Asset("VikingLevels");
+			m.SaveVikingAsset = Asset("VikingSave");
 			m.fileName = "viking_levelState";
 		});
 		Add<ChooseLevelViking>(main);

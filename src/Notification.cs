@@ -11,13 +11,12 @@ public class Notification : MonoBehaviour {
 		int notificationID = 0;
 		
 		int id = PlayerPrefs.GetInt("NotificationID", 1);
-		if (id > 4)
+		if (id > 1)
 		{
-			// The previous run stored id+3, so id, id-1 and id-2 were its three IDs; this cancels
-			// id-1..id-3, skipping id itself.
+			// The previous run stored id+3, so id, id-1 and id-2 were its three IDs.
+			LocalNotification.CancelNotification(id);
 			LocalNotification.CancelNotification(id - 1);
 			LocalNotification.CancelNotification(id - 2);
-			LocalNotification.CancelNotification(id - 3);
 		}
 		// Delays are in seconds: 2 hours, 1 day and 7 days.
 		SetNotification(id + 1, 60 * 120);

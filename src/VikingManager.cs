@@ -384,8 +384,8 @@ public class VikingManager : MonoBehaviour
 		// names use the index within the page.
 		for (int i = levelPage * 16 + 1; i <= (levelPage + 1) * 16; i++)
 		{
-			// Levels at or past count take the locked, empty-star branch further down.
-			if (i < count)
+			// Levels past count take the locked, empty-star branch further down.
+			if (i <= count)
 			{
 				foreach (XmlNode item in elementsByTagName)
 				{
