@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Host
@@ -66,6 +67,7 @@ public static class Host
 			}
 		}
 		Directory.CreateDirectory(Application.persistentDataPath);
+		Localization.instance.currentLanguage = Application.systemLanguage.ToString();
 		Scenes.Register();
 		VikingManager.levelIndex = level;
 		VikingManager.nextQuestionTime = 0.1f;
@@ -112,6 +114,15 @@ public static class Host
 			break;
 		case "key":
 			Input.keysDown.Add(Enum.Parse<KeyCode>(word[1]));
+			break;
+		case "scroll":
+			Scroll(float.Parse(word[1], CultureInfo.InvariantCulture));
+			break;
+		case "swipe":
+			Vector2 start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			Input.touches = new[] { new Touch { position = start, phase = TouchPhase.Began } };
+			Frames(1);
+			Input.touches = new[] { new Touch { position = start + new Vector2(float.Parse(word[1], CultureInfo.InvariantCulture), 0f), phase = TouchPhase.Ended } };
 			break;
 		case "board":
 			foreach (string row in BoardRows())
@@ -174,6 +185,20 @@ public static class Host
 		}
 		boat.SendMessage("OnPress", false);
 		Frames(1);
+	}
+
+	/// <summary>Drags the carousel to a normalized position over ten frames, with the drag events around it.</summary>
+	static void Scroll(float to)
+	{
+		ScrollRect rect = Engine.Objects.Select(o => o.GetComponent<ScrollRect>()).First(r => r != null);
+		rect.GetComponent<IBeginDragHandler>().OnBeginDrag(new PointerEventData());
+		float from = rect.horizontalNormalizedPosition;
+		for (int i = 1; i <= 10; i++)
+		{
+			rect.horizontalNormalizedPosition = from + (to - from) * i / 10f;
+			Frames(1);
+		}
+		rect.GetComponent<IEndDragHandler>().OnEndDrag(new PointerEventData());
 	}
 
 	/// <summary>One line for each active object that shows something: its path and what it shows.</summary>

@@ -115,6 +115,52 @@ public static class Scenes
 		Add<Animator>(previous, a => a.enabled = false);
 		UiText("Message", previous.transform);
 		UiButton(Make("Close", previous.transform), first.closePlayPreviousPopup);
+
+		GameObject view = Make("Panel 1", Make("Canvas").transform);
+		((RectTransform)view.transform).sizeDelta = new Vector2(600f, 300f);
+		GameObject content = Make("GameButtons", view.transform);
+		for (int i = 0; i < 10; i++)
+		{
+			RectTransform slide = (RectTransform)Make("SlidePanel_" + i, content.transform).transform;
+			slide.anchorMin = slide.pivot = new Vector2(0f, 0.5f);
+			slide.sizeDelta = new Vector2(200f, 300f);
+			Add<Button>(slide.gameObject);
+			Add<ButtonScrollEffect>(slide.gameObject, e => e.effectDepth = 300f);
+			Add<BoxCollider>(Make("SlidePanel", slide));
+			slide.gameObject.SetActive(i < 8);
+		}
+		Add<ButtonInitizialize>(content, b =>
+		{
+			b.itemCount = 8;
+			b.spaceBetween = 20f;
+			b.buttonWidth = 200f;
+			b.targetH = 300f;
+			b.item = GameObject.Find("SlidePanel_0");
+			b.offsetObject = view;
+			b.objectName = "SlidePanel";
+		});
+		ScrollRect scrollRect = Add<ScrollRect>(view, r => r.content = (RectTransform)content.transform);
+		Add<DragSnapper>(view, d =>
+		{
+			d.scrollRect = scrollRect;
+			d.direction = SnapDirection.Horizontal;
+			d.itemCount = 8;
+			d.speed = 2f;
+		});
+
+		GameObject anim = Make("Anim", Make("BackgroundAnims").transform);
+		Add<AnimatedObject>(anim, a => a.asset = Asset("BackgroundAnim"));
+		Add<Animated3DObject>(anim, a => a.asset = Asset("BackgroundAnim"));
+		foreach (string light in new[] { "RedLight", "GreenLight", "PrinterLight" })
+			Add<AnimLightScript>(Sprite(light, null, light), l => l.lightName = light);
+		Add<UILocalize>(Label("AnimLoading", null), l => l.key = "LoadingWithoutPoint");
+		Add<AnimationEvents>(Make("AnimationEvents"));
+		NguiButton<OpenURL>("Contact", null, o =>
+		{
+			o.URL_TR = "http://www.example.com/tr";
+			o.URL_EN = "http://www.example.com/en";
+			o.email = "info@example.com";
+		});
 	}
 
 	static void InGame()

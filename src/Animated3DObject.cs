@@ -52,9 +52,9 @@ public class Animated3DObject : MonoBehaviour {
 	      obj.transform.eulerAngles = new Vector3(0,0,rot);
 
 	      // Alpha is applied to the child named "<name>_Sprite" built in Start.
-	      Color objColor = obj.transform.FindChild( objects[i]["name"].str + "_Sprite").GetComponent<SpriteRenderer>().color;
+	      Color objColor = obj.transform.FindChild( objects[i]["name"].str + "_Sprite").GetComponent<UISprite>().color;
 	      objColor.a = objects[i]["alpha"].n;
-	      obj.transform.FindChild( objects[i]["name"].str + "_Sprite").GetComponent<SpriteRenderer>().color = objColor;
+	      obj.transform.FindChild( objects[i]["name"].str + "_Sprite").GetComponent<UISprite>().color = objColor;
       }
     }
     catch (Exception ex) { Debug.Log("Exception : " + ex); }

@@ -195,6 +195,7 @@ namespace UnityEngine
 			to.eulerAngles = from.eulerAngles;
 			to.sizeDelta = from.sizeDelta;
 			to.pivot = from.pivot;
+			to.anchorMin = from.anchorMin;
 			foreach (Component c in source.components)
 				if (!(c is Transform))
 					map[c] = copy.AddComponent(c.GetType());

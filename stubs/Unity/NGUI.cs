@@ -4,13 +4,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public class UILabel : MonoBehaviour
 {
 	public string text = string.Empty;
 }
 
-public class UIAtlas : MonoBehaviour
+public class UIAtlas : Object
 {
 	public List<string> spriteNames = new List<string>();
 }
@@ -47,7 +48,7 @@ public class UISpriteAnimation : MonoBehaviour
 			index = 0;
 			delta = 0f;
 			active = true;
-			if (names.Count > 0)
+			if (names.Count > 1)
 				sprite.spriteName = names[0];
 			return;
 		}

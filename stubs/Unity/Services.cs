@@ -1,8 +1,7 @@
 // Stand-in for UnityEngine's services and plain components: Time, Input, Screen, Camera,
 // Application, PlayerPrefs (a file under persistentDataPath), Debug (prints to the console),
 // Resources (prefabs the host registers, text files from Resources/, blank placeholders for art
-// and sound), and the silent or recording components AudioSource, Animator, SpriteRenderer,
-// BoxCollider.
+// and sound), and the silent or recording components AudioSource, Animator, BoxCollider.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -206,11 +205,6 @@ namespace UnityEngine
 	{
 		public string state;
 		public void Play(string stateName) { state = stateName; }
-	}
-
-	public class SpriteRenderer : Behaviour
-	{
-		public Color color = new Color(1f, 1f, 1f, 1f);
 	}
 
 	public class BoxCollider : Behaviour { }

@@ -81,11 +81,22 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta;
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
+		/// <summary>The point of the parent's rect (0..1 on each axis) that anchoredPosition is measured from.</summary>
+		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
+
+		Vector2 AnchorPoint
+		{
+			get
+			{
+				RectTransform p = parent as RectTransform;
+				return p == null ? Vector2.zero : new Vector2((anchorMin.x - p.pivot.x) * p.sizeDelta.x, (anchorMin.y - p.pivot.y) * p.sizeDelta.y);
+			}
+		}
 
 		public Vector2 anchoredPosition
 		{
-			get { return new Vector2(localPosition.x, localPosition.y); }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+			get { return new Vector2(localPosition.x - AnchorPoint.x, localPosition.y - AnchorPoint.y); }
+			set { localPosition = new Vector3(value.x + AnchorPoint.x, value.y + AnchorPoint.y, localPosition.z); }
 		}
 
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
