@@ -161,6 +161,8 @@ public static class Scenes
 			o.URL_EN = "http://www.example.com/en";
 			o.email = "info@example.com";
 		});
+		Add<LogToServer>(Make("LogToServer"), l => l.fileNameLog = "log");
+		Label("LogLabel", Make("LogDate").transform);
 	}
 
 	static void InGame()

@@ -61,10 +61,10 @@ public class LogToServer : MonoBehaviour {
 	
 	public void LogManual()
 	{
-		// User fields are URL-escaped; UserId is not, so it must hold only URL-safe characters.
+		// User fields are URL-escaped.
 		string url = "http://uploads.example/braingames/upload.php?name="+WWW.EscapeURL(PlayerPrefs.GetString("name"))+"&email="+
 			WWW.EscapeURL(PlayerPrefs.GetString("email"))+
-			"&id="+PlayerPrefs.GetString("UserId")+
+			"&id="+WWW.EscapeURL(PlayerPrefs.GetString("UserId"))+
 			"&gender="+WWW.EscapeURL(PlayerPrefs.GetString("gender"))+"&birthday="+
 			WWW.EscapeURL(PlayerPrefs.GetString("birthday"))+
 			"&education="+WWW.EscapeURL(PlayerPrefs.GetString("education"));

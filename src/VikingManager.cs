@@ -267,6 +267,7 @@ public class VikingManager : MonoBehaviour
 		if (totalVikings == 0)
 		{
 			ended = true;
+			addToLog("1", null);
 			StartCoroutine(activateFinish());
 		}
 	}
@@ -568,6 +569,7 @@ public class VikingManager : MonoBehaviour
 	public void restart(int action)
 	{
 		totalVikings = 0;
+		ended = false;
 		for (int i = 0; i < objs.Count; i++)
 		{
 			Object.Destroy(objs[i]);

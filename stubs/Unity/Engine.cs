@@ -137,6 +137,8 @@ namespace UnityEngine
 			case Coroutine inner:
 				return inner.done;
 			case WWW www:
+				// The frame lasts until the transfer ends, so a run's timing does not depend on the network.
+				www.task.Wait(TimeSpan.FromSeconds(30));
 				return www.isDone;
 			default:
 				return true;

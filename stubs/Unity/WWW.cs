@@ -23,7 +23,7 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient();
-		readonly Task task;
+		internal readonly Task task;
 		public byte[] bytes;
 		public string error;
 

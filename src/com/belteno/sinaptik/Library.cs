@@ -58,18 +58,17 @@ namespace com.belteno.sinaptik {
 		}
 
 		public static string GetTimeFormatted(long second) {
-			// Casts to int before dividing, so seconds beyond int range lose their upper bits.
 			// Example: 90061 gives "1 Gün 1 Saat".
-			int week = (int)second / (60 * 60 * 24 * 7);
+			int week = (int)(second / (60 * 60 * 24 * 7));
 			second %= (60 * 60 * 24 * 7);
 
-			int day = (int)second / (60 * 60 * 24);
+			int day = (int)(second / (60 * 60 * 24));
 			second %= (60 * 60 * 24);
 
-			int hour = (int)second / (60 * 60);
+			int hour = (int)(second / (60 * 60));
 			second %= (60 * 60);
 
-			int minute = (int)second / (60);
+			int minute = (int)(second / (60));
 			second %= (60);
 
 			// Only the two largest nonzero units are shown, and the second only when nonzero.
@@ -102,8 +101,8 @@ namespace com.belteno.sinaptik {
 			if (username == null)
 				return string.Empty;
 
-			// Treats '+' as a space after percent-decoding.
-			return Uri.UnescapeDataString(username).Replace( "+", " " );
+			// Treats '+' as a space before percent-decoding, so an encoded plus stays a plus.
+			return Uri.UnescapeDataString(username.Replace( "+", " " ));
 		}
 
 		public static string GetDay(int day) {
