@@ -87,15 +87,19 @@ public static class Host
 		string[] word = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (word.Length == 0)
 			return;
+		string path = line.Trim().Substring(word[0].Length).Trim();
 		switch (word[0])
 		{
 		case "wait":
 			Frames(Math.Max(1, (int)Math.Round(double.Parse(word[1], CultureInfo.InvariantCulture) * 30)));
 			return;
 		case "click":
-			GameObject clicked = GameObject.Find(word[1]);
+			GameObject clicked = GameObject.Find(path);
 			if (clicked.GetComponent<Button>() != null)
-				clicked.GetComponent<Button>().onClick.Invoke();
+			{
+				if (clicked.GetComponent<Button>().interactable)
+					clicked.GetComponent<Button>().onClick.Invoke();
+			}
 			else
 				clicked.SendMessage("OnClick");
 			break;
@@ -129,7 +133,7 @@ public static class Host
 				Console.WriteLine(row);
 			break;
 		case "print":
-			Print(word.Length > 1 ? word[1] : null);
+			Print(path.Length > 0 ? path : null);
 			break;
 		case "prefs":
 			foreach (var pref in PlayerPrefs.All)

@@ -54,8 +54,6 @@ namespace UnityEngine
 
 		public bool isDone { get { return task.IsCompleted; } }
 
-		public string text { get { return bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(bytes); } }
-
 		/// <summary>Form-encodes a value: a space becomes '+', other reserved characters %XX.</summary>
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 	}
