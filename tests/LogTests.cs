@@ -69,12 +69,26 @@ public class LogTests
 		File.WriteAllText(Path.Combine(game.Data, "log.xml"), "<LOG><DATA point=\"3\" /></LOG>");
 		File.WriteAllText(Path.Combine(game.Data, "PlayerPrefs.txt"), "UserId=a b&c\nname=Ali Veli\neducation=2\n");
 		game.Start();
-		System.Threading.Thread.Sleep(300);
+		for (int tries = 0; tries < 50 && !Listening(port); tries++)
+			System.Threading.Thread.Sleep(100);
 		string output = game.Run("send LogToServer LogManual", "wait 0.1");
 		Assert.Contains("upload: name=Ali Veli email= id=a b&c gender= birthday= education=2 -> ", output);
 		Assert.Equal("<LOG><DATA point=\"3\" /></LOG>", File.ReadAllText(Directory.GetFiles(uploads)[0]));
 		Assert.Equal(DateTime.Now.ToString("dd/MM/yyyy"), PlayerPrefs.GetString("LogDate"));
 		Assert.Equal(PlayerPrefs.GetString("LogDate"), Game.Find<UILabel>("LogDate/LogLabel").text);
+	}
+
+	static bool Listening(string port)
+	{
+		try
+		{
+			new TcpClient("127.0.0.1", int.Parse(port)).Dispose();
+			return true;
+		}
+		catch (SocketException)
+		{
+			return false;
+		}
 	}
 
 	[Fact]
