@@ -93,7 +93,9 @@ public class AnimationTests
 		game.Run("send BackgroundAnims/BackgroundAnim GotoAndStop 3", "send BackgroundAnims/BackgroundAnim GotoAndStopFinal");
 		Assert.Equal(0f, cloud.GetComponent<Image>().color.a);
 		Assert.Equal(1f, bird3D.GetChild(0).GetComponent<UISprite>().color.a);
-		game.Run("send BackgroundAnims/BackgroundAnim Play", "wait 0.5");
+		anim.gameObject.SendMessage("Play");
+		Assert.Equal(120f, bird3D.localPosition.x);
+		game.Run("wait 0.1");
 		Assert.NotEqual(20f, cloud.localPosition.x);
 	}
 

@@ -140,7 +140,7 @@ namespace UnityEngine
 			{
 				MethodInfo m = Engine.FindMethod(c.GetType(), methodName, value == null ? 0 : 1) ?? Engine.FindMethod(c.GetType(), methodName, 0);
 				if (m != null)
-					Engine.Call(c, m, m.GetParameters().Length == 0 ? null : new[] { Engine.Convert(value, m.GetParameters()[0].ParameterType) });
+					Engine.Call(c, m, value == null || m.GetParameters().Length == 0 ? null : new[] { Engine.Convert(value, m.GetParameters()[0].ParameterType) });
 			}
 		}
 	}

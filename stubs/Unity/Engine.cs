@@ -243,9 +243,10 @@ namespace UnityEngine
 		{
 			MethodInfo m = FindMethod(c.GetType(), name, 0);
 			if (m != null)
-				Call(c, m, m.GetParameters().Length == 0 ? null : m.GetParameters().Select(p => p.DefaultValue).ToArray());
+				Call(c, m, null);
 		}
 
+		/// <summary>Invokes a script method; without arguments its optional parameters take their defaults.</summary>
 		internal static void Call(Component c, MethodInfo m, object[] args)
 		{
 			if (args == null && m.GetParameters().Length > 0)
