@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,12 +7,6 @@ public class DashboardTests
 {
 	readonly Game game = new Game();
 
-	void Prefs(string lines)
-	{
-		Directory.CreateDirectory(game.Data);
-		File.WriteAllText(Path.Combine(game.Data, "PlayerPrefs.txt"), lines);
-	}
-
 	static string Level(int n, string child) { return "LevelPages/LevelPage/Level_" + n + "/" + child; }
 
 	static bool On(int n, string image) { return Game.Find<Image>(Level(n, image)).enabled; }
@@ -21,8 +14,8 @@ public class DashboardTests
 	[Fact]
 	public void LevelSelectShowsThePageOfTheLastPlayedLevelWithItsStarsAndLocks()
 	{
-		Prefs("LastPlayedLevel=11\n");
-		File.WriteAllText(Path.Combine(game.Data, "viking_levelState.xml"), "<questions>" + string.Concat(Enumerable.Range(1, 45).Select(n => n == 10 ? "<l>1,2,1</l>" : "<l>0,0,0</l>")) + "</questions>");
+		game.Prefs("LastPlayedLevel=11\n");
+		game.Save(n => n == 10 ? "1,2,1" : "0,0,0");
 		game.Start();
 		game.Run("wait 0.6");
 		Assert.Equal("10", Game.Find<Text>(Level(1, "Number")).text);
@@ -51,7 +44,7 @@ public class DashboardTests
 	[InlineData("LastPlayedLevel=12\n", null)]
 	public void ThePromotionOpensHalfASecondInWhenTheLastLevelOpensAPage(string prefs, string state)
 	{
-		Prefs(prefs);
+		game.Prefs(prefs);
 		game.Start();
 		game.Run("wait 0.4");
 		Assert.Null(Game.Find<Animator>("AdsPopup").state);

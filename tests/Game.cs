@@ -37,6 +37,22 @@ public class Game
 		return output.ToString();
 	}
 
+	/// <summary>Writes PlayerPrefs lines into the data folder before the game starts.</summary>
+	public void Prefs(string lines)
+	{
+		Directory.CreateDirectory(Data);
+		File.WriteAllText(Path.Combine(Data, "PlayerPrefs.txt"), lines);
+	}
+
+	/// <summary>Writes a save file with each level's state.</summary>
+	public void Save(Func<int, string> state)
+	{
+		Directory.CreateDirectory(Data);
+		File.WriteAllText(Path.Combine(Data, "viking_levelState.xml"), "<questions>" + string.Concat(Enumerable.Range(1, 45).Select(n => "<l>" + state(n) + "</l>")) + "</questions>");
+	}
+
+	public static VikingManager Manager { get { return Find<VikingManager>("Main"); } }
+
 	public static T Find<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
 
 	public static string Board() { return string.Join("\n", Host.BoardRows()); }

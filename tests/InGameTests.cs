@@ -8,8 +8,6 @@ public class InGameTests
 {
 	readonly Game game = new Game();
 
-	VikingManager Manager { get { return Game.Find<VikingManager>("Main"); } }
-
 	[Fact]
 	public void OpeningALevelLaysOutItsBoardAndRunsTheClock()
 	{
@@ -32,11 +30,11 @@ public class InGameTests
 		Assert.Equal("...1BV", Host.BoardRows()[0]);
 		game.Run("drag 3 0 0 9", "drag 1 2 -3 0");
 		Assert.Equal(".....V\n......\nB1....\n......\n......\n...1B.", Game.Board());
-		Assert.Equal(3, Manager.currentMove);
-		AudioSource sound = Manager.board[3, 5].GetComponent<VikingSpot>().On.GetComponent<AudioSource>();
+		Assert.Equal(3, Game.Manager.currentMove);
+		AudioSource sound = Game.Manager.board[3, 5].GetComponent<VikingSpot>().On.GetComponent<AudioSource>();
 		Assert.Contains("Vikings_3bi_BoatSlidingLoop", sound.played);
 		Assert.Equal("Vikings_3bii_BoatPlacement", sound.played.Last());
-		GameObject pressed = Manager.board[0, 2].GetComponent<VikingSpot>().On;
+		GameObject pressed = Game.Manager.board[0, 2].GetComponent<VikingSpot>().On;
 		pressed.SendMessage("OnPress", true);
 		Assert.Equal("......", Host.BoardRows()[2]);
 	}
@@ -47,8 +45,8 @@ public class InGameTests
 		game.Start("--scene", "InGame", "--level", "1");
 		game.Run("wait 0.2", "drag 0 2 4 0");
 		Assert.Equal("..BB..", Host.BoardRows()[2]);
-		Assert.Equal(1, Manager.currentMove);
-		GameObject boat = Manager.board[2, 2].GetComponent<VikingSpot>().On;
+		Assert.Equal(1, Game.Manager.currentMove);
+		GameObject boat = Game.Manager.board[2, 2].GetComponent<VikingSpot>().On;
 		Assert.True(boat.GetComponent<Boat>().isFull);
 		Assert.Equal(1, boat.transform.FindChild("Seat1").childCount);
 		Assert.StartsWith("yukselme", GameObject.Find("Animation(Clone)").GetComponent<UISprite>().spriteName);
@@ -92,8 +90,7 @@ public class InGameTests
 	[Fact]
 	public void AnInterstitialAllowedAtTheStartShowsBeforeTheTurkishPopup()
 	{
-		Directory.CreateDirectory(game.Data);
-		File.WriteAllText(Path.Combine(game.Data, "PlayerPrefs.txt"), "FirstDegreeAds=3\nLastPlayedLevel=5\n");
+		game.Prefs("FirstDegreeAds=3\nLastPlayedLevel=5\n");
 		game.Start("--scene", "InGame", "--level", "1", "--lang", "Turkish");
 		string output = game.Run("wait 0.2", "drag 0 2 2 0", "wait 1.5");
 		Assert.Contains("ads: interstitial closed", output);
@@ -129,7 +126,7 @@ public class InGameTests
 	{
 		game.Start("--scene", "InGame", "--level", level.ToString());
 		PlayerPrefs.SetInt(counter, before);
-		Assert.Equal(shown, Manager.evaluateAds());
+		Assert.Equal(shown, Game.Manager.evaluateAds());
 		Assert.Equal(before + 1, PlayerPrefs.GetInt(counter));
 	}
 }

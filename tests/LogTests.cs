@@ -65,9 +65,8 @@ public class LogTests
 		string uploads = Path.Combine(game.Data, "uploads");
 		Task.Run(() => UploadServer.Main(new[] { port, uploads }));
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
-		Directory.CreateDirectory(game.Data);
+		game.Prefs("UserId=a b&c\nname=Ali Veli\neducation=2\n");
 		File.WriteAllText(Path.Combine(game.Data, "log.xml"), "<LOG><DATA point=\"3\" /></LOG>");
-		File.WriteAllText(Path.Combine(game.Data, "PlayerPrefs.txt"), "UserId=a b&c\nname=Ali Veli\neducation=2\n");
 		game.Start();
 		for (int tries = 0; tries < 50 && !Listening(port); tries++)
 			System.Threading.Thread.Sleep(100);

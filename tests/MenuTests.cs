@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,8 +5,6 @@ using Xunit;
 public class MenuTests
 {
 	readonly Game game = new Game();
-
-	VikingManager Manager { get { return Game.Find<VikingManager>("Main"); } }
 
 	/// <summary>The board of a level just opened, as the host shows it.</summary>
 	string[] Layout(int level)
@@ -23,12 +20,12 @@ public class MenuTests
 		string[] one = Layout(1), two = Layout(2);
 		game.Start("--scene", "InGame", "--level", "3");
 		game.Run("click Skip", "wait 0.2");
-		Assert.Equal(3, Manager.currentLevel);
+		Assert.Equal(3, Game.Manager.currentLevel);
 		game.Run("click Skip");
-		Assert.Equal(2, Manager.currentLevel);
+		Assert.Equal(2, Game.Manager.currentLevel);
 		Assert.Equal(two, Host.BoardRows());
 		game.Run("click Skip", "click Skip");
-		Assert.Equal(1, Manager.currentLevel);
+		Assert.Equal(1, Game.Manager.currentLevel);
 		Assert.Equal(one, Host.BoardRows());
 	}
 
@@ -70,10 +67,10 @@ public class MenuTests
 		string[] seventeen = Layout(17);
 		game.Start("--scene", "InGame", "--level", "16");
 		game.Run("wait 0.2");
-		Manager.currentLevel = 17;
+		Game.Manager.currentLevel = 17;
 		game.Run("click Panel2/MainPanel/NextLevelButton");
 		Assert.Equal(seventeen, Host.BoardRows());
-		Assert.Equal(1, Manager.levelPage);
+		Assert.Equal(1, Game.Manager.levelPage);
 		Assert.Equal(Vector3.zero, GameObject.Find("Panel2").transform.localScale);
 	}
 
@@ -89,11 +86,10 @@ public class MenuTests
 	[Fact]
 	public void TheLevelMenuPagesThroughSixteenLevelsWithTheirSavedStars()
 	{
-		Directory.CreateDirectory(game.Data);
-		File.WriteAllText(Path.Combine(game.Data, "viking_levelState.xml"), "<questions>" + string.Concat(Enumerable.Range(1, 45).Select(n => n == 45 ? "<l>1,3,1</l>" : n == 33 ? "<l>1,2,1</l>" : "<l>0,0,0</l>")) + "</questions>");
+		game.Save(n => n == 45 ? "1,3,1" : n == 33 ? "1,2,1" : "0,0,0");
 		game.Start("--scene", "InGame", "--level", "1");
 		game.Run("wait 0.2", "click Panel1/LevelPanel/Right", "click Panel1/LevelPanel/Right", "click Panel1/LevelPanel/Right");
-		Assert.Equal(2, Manager.levelPage);
+		Assert.Equal(2, Game.Manager.levelPage);
 		Assert.Equal("33", Game.Find<UILabel>("LevelButton1/LevelLabel").text);
 		Assert.Equal("Star_Icon Star_Icon Empty_Star_Icon", Stars(1));
 		Assert.Equal("45", Game.Find<UILabel>("LevelButton13/LevelLabel").text);
