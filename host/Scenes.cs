@@ -161,7 +161,9 @@ public static class Scenes
 			o.URL_EN = "http://www.example.com/en";
 			o.email = "info@example.com";
 		});
-		Add<LogToServer>(Make("LogToServer"), l => l.fileNameLog = "log");
+		GameObject log = Make("LogToServer");
+		Add<LogToServer>(log, l => l.fileNameLog = "log");
+		Add<UIButtonMessage>(log, b => { b.target = log; b.functionName = "LogManual"; });
 		Label("LogLabel", Make("LogDate").transform);
 	}
 
@@ -173,7 +175,9 @@ public static class Scenes
 		{
 			m.GameAsset = Asset("VikingLevels");
 			m.SaveVikingAsset = Asset("VikingSave");
+			m.LogAsset = Asset("Log");
 			m.fileName = "viking_levelState";
+			m.fileNameLog = "log";
 		});
 		Add<ChooseLevelViking>(main);
 		GameObject panel = Make("Panel", null, -0.29f, -0.125f);
@@ -188,7 +192,11 @@ public static class Scenes
 		Sprite("TransparentBack", null, "TransparentBack").transform.localScale = Vector3.zero;
 
 		GameObject popup = Make("FinishPopup");
-		Add<Animator>(popup, a => a.enabled = false);
+		Add<Animator>(popup, a =>
+		{
+			a.enabled = false;
+			a.AddEvent("FinishPopup", 1f, "startStarAnimation");
+		});
 		Add<FinishPopupEndEvent>(popup);
 		for (int i = 1; i <= 3; i++)
 			Add<Animator>(Sprite("Star_" + i, popup.transform, "Star"), a => a.enabled = false);
@@ -200,6 +208,7 @@ public static class Scenes
 		Label("PointLabel", popup.transform, "PUAN");
 		NguiButton<VikingButton>("RestartPopup", popup.transform, b => b.type = "restartPopup");
 		NguiButton<ReturnHome>("Home", popup.transform, null);
+		NguiButton<UIButtonMessage>("Next", popup.transform, b => { b.target = main; b.functionName = "levelFinished"; });
 		NguiButton<VikingButton>("Restart", null, b => b.type = "restart");
 		NguiButton<VikingButton>("Skip", null, b => b.type = "skip");
 

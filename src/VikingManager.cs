@@ -28,6 +28,8 @@ public class VikingManager : MonoBehaviour
 
 	public TextAsset SaveVikingAsset;
 
+	public TextAsset LogAsset;
+
 	public List<List<VikingQuestion>> questions;
 
 	private List<GameObject> objs;
@@ -90,6 +92,8 @@ public class VikingManager : MonoBehaviour
 	private string textTime;
 
 	public string fileName;
+
+	public string fileNameLog;
 
 	private int steps;
 
@@ -563,6 +567,7 @@ public class VikingManager : MonoBehaviour
 		MainScript.Instance.totalPoint += pointMarket;
 		MainScript.Instance.gameCount++;
 		MainScript.Instance.addLogAll(pointMarket, num, point, System.DateTime.Now, MainScript.Instance.currentGame, num2);
+		MainScript.Instance.writeToExistingDoc(Application.persistentDataPath + "/" + fileNameLog + ".xml", LogAsset);
 		levelFinish = true;
 	}
 

@@ -139,12 +139,12 @@ public class AnimationTests
 	}
 
 	[Fact]
-	public void TheFinishPopupStartsOneStarAnimationPerStarInTurn()
+	public void TheEndOfTheFinishPopupStartsOneStarAnimationPerEarnedStarInTurn()
 	{
 		game.Start("--scene", "InGame", "--level", "1");
-		game.Run("wait 0.2", "drag 0 2 2 0", "wait 1.5");
-		FinishPopupEndEvent.starCount = 2;
-		game.Run("send FinishPopup startStarAnimation", "wait 0.1");
+		game.Run("wait 21", "drag 0 2 2 0", "wait 1.7");
+		Assert.Null(Game.Find<Animator>("Star_1").state);
+		game.Run("wait 0.3");
 		Assert.Equal("StarAnimation", Game.Find<Animator>("Star_1").state);
 		Assert.Null(Game.Find<Animator>("Star_2").state);
 		game.Run("wait 0.5");

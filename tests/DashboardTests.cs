@@ -161,15 +161,18 @@ public class DashboardTests
 	}
 
 	[Fact]
-	public void ARoundFromTheDashboardThroughLevelOneShowsItsStarsAndOpensLevelTwo()
+	public void RoundsFromTheDashboardThroughLevelOneShowItsStarsAndOpenLevelTwo()
 	{
 		game.Start();
-		game.Run("click " + Level(1, "Back"), "wait 0.2", "drag 0 2 2 0", "wait 1.5");
-		string output = game.Run("click FinishPopup/Home", "wait 0.1");
+		game.Run("click " + Level(1, "Back"), "wait 0.2", "drag 0 2 2 0", "wait 1.63");
+		string output = game.Run("click FinishPopup/Home", "wait 0.5");
 		Assert.Contains("ads: banner destroyed", output);
 		Assert.Equal("Dashboard", Application.loadedLevelName);
 		Assert.True(On(1, "Star_1") && On(1, "Star_2") && On(1, "Star_3"));
 		Assert.False(On(2, "Lock"));
 		Assert.Equal(2, Game.Find<StartLevel>(Level(2, "Back")).isLocked);
+		output += game.Run("click " + Level(1, "Back"), "wait 0.2", "drag 0 2 2 0", "wait 1.63", "click FinishPopup/Home", "wait 0.5");
+		Assert.Equal("Dashboard", Application.loadedLevelName);
+		Assert.DoesNotContain("error:", output);
 	}
 }

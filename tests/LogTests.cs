@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -14,24 +15,27 @@ public class LogTests
 	readonly Game game = new Game();
 
 	[Fact]
-	public void AFinishedLevelIsLoggedAndTheResultsPanelLeadsToTheNextLevel()
+	public void EachFinishedLevelIsLoggedAndTheResultsPanelLeadsToTheNextLevel()
 	{
 		game.Start("--scene", "InGame", "--level", "1");
-		game.Run("wait 0.2", "drag 0 2 2 0", "wait 1.5");
-		Assert.Equal(1, MainScript.Instance.gameCount);
-		Assert.Equal(1, MainScript.Instance.level);
-		Assert.Equal(1, MainScript.Instance.trueCount);
-		game.Run("send Main levelFinished", "wait 1");
+		game.Run("wait 0.2", "drag 0 2 2 0", "wait 3");
+		XmlDocument log = new XmlDocument();
+		log.Load(Path.Combine(game.Data, "log.xml"));
+		XmlAttributeCollection first = log.DocumentElement.ChildNodes[0].Attributes;
+		Assert.Equal("0 1 0 Fruit 1", string.Join(" ", first["point"].Value, first["trueOrStep"].Value, first["wrongOrTime"].Value, first["gameType"].Value, first["level"].Value));
+		Assert.Equal(1, PlayerPrefs.GetInt("GameCount"));
+		game.Run("click FinishPopup/Next", "wait 1");
 		Assert.Equal(Vector3.one, GameObject.Find("Panel2").transform.localScale);
 		Assert.Equal(Vector3.zero, GameObject.Find("MainPanel").transform.localPosition);
-		Assert.Equal(2, PlayerPrefs.GetInt("LastPlayedLevel"));
-		game.Run("click Panel2/MainPanel/NextLevelButton", "drag 2 0 0 2", "wait 1");
-		Assert.Equal(".V1V..", Host.BoardRows()[3]);
+		game.Run("click Panel2/MainPanel/NextLevelButton", "drag 2 0 0 2", "wait 0.5", "tap 3 3", "drag 0 5 0 -1", "wait 1");
 		Assert.Equal("00:01", Game.Find<UILabel>("Time").text);
+		log.Load(Path.Combine(game.Data, "log.xml"));
+		Assert.Equal(new[] { "1", "2" }, log.DocumentElement.ChildNodes.Cast<XmlNode>().Select(n => n.Attributes["level"].Value));
+		Assert.Equal(2, PlayerPrefs.GetInt("GameCount"));
 	}
 
 	[Fact]
-	public void TheGameLogKeepsEachScoreInItsFile()
+	public void TheAccuracyCountsTheRightAnswersOfAllAnswers()
 	{
 		game.Start("--scene", "InGame");
 		MainScript main = MainScript.Instance;
@@ -39,20 +43,6 @@ public class LogTests
 		Assert.Equal("7 / 10", main.accuracy);
 		main.addVikingLog(9, 2, 2, null);
 		Assert.Equal("2 / 4", main.accuracy);
-		string path = Path.Combine(game.Data, "log.xml");
-		TextAsset template = new TextAsset { text = "<LOG/>" };
-		DateTime date = new DateTime(2026, 1, 2);
-		main.addLogAll(30, 4, 12, date, "Viking", 3);
-		main.writeToExistingDoc(path, template);
-		main.addLogAll(10, 6, 50, date, "Viking", 4);
-		main.writeToExistingDoc(path, template);
-		XmlDocument log = new XmlDocument();
-		log.Load(path);
-		Assert.Equal(2, log.DocumentElement.ChildNodes.Count);
-		XmlAttributeCollection first = log.DocumentElement.ChildNodes[0].Attributes;
-		Assert.Equal("30 4 12 " + date + " Viking 3", string.Join(" ", first["point"].Value, first["trueOrStep"].Value, first["wrongOrTime"].Value, first["date"].Value, first["gameType"].Value, first["level"].Value));
-		Assert.Equal("4", log.DocumentElement.ChildNodes[1].Attributes["level"].Value);
-		Assert.Equal(2, PlayerPrefs.GetInt("GameCount"));
 	}
 
 	[Fact]
@@ -66,13 +56,15 @@ public class LogTests
 		Task.Run(() => UploadServer.Main(new[] { port, uploads }));
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
 		game.Prefs("UserId=a b&c\nname=Ali Veli\neducation=2\n");
-		File.WriteAllText(Path.Combine(game.Data, "log.xml"), "<LOG><DATA point=\"3\" /></LOG>");
+		game.Start("--scene", "InGame", "--level", "1");
+		game.Run("wait 0.2", "drag 0 2 2 0", "wait 3");
 		game.Start();
 		for (int tries = 0; tries < 50 && !Listening(port); tries++)
 			System.Threading.Thread.Sleep(100);
-		string output = game.Run("send LogToServer LogManual", "wait 0.1");
+		string output = game.Run("click LogToServer", "wait 0.1");
 		Assert.Contains("upload: name=Ali Veli email= id=a b&c gender= birthday= education=2 -> ", output);
-		Assert.Equal("<LOG><DATA point=\"3\" /></LOG>", File.ReadAllText(Directory.GetFiles(uploads)[0]));
+		Assert.Equal(File.ReadAllText(Path.Combine(game.Data, "log.xml")), File.ReadAllText(Directory.GetFiles(uploads)[0]));
+		Assert.Contains("level=\"1\"", File.ReadAllText(Directory.GetFiles(uploads)[0]));
 		Assert.Equal(DateTime.Now.ToString("dd/MM/yyyy"), PlayerPrefs.GetString("LogDate"));
 		Assert.Equal(PlayerPrefs.GetString("LogDate"), Game.Find<UILabel>("LogDate/LogLabel").text);
 	}
@@ -94,7 +86,7 @@ public class LogTests
 	public void AMissingLogStopsBeforeTheUpload()
 	{
 		game.Start();
-		game.Run("send LogToServer LogManual", "wait 0.1");
+		game.Run("click LogToServer", "wait 0.1");
 		Assert.Equal("", PlayerPrefs.GetString("LogDate"));
 		Assert.Equal("", Game.Find<UILabel>("LogDate/LogLabel").text);
 	}

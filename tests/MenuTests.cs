@@ -52,8 +52,7 @@ public class MenuTests
 	public void TheMenuButtonSwapsThePanelsAndSlidesTheLevelPanelIn()
 	{
 		game.Start("--scene", "InGame", "--level", "1");
-		GameObject.Find("Panel2").transform.localScale = Vector3.one;
-		game.Run("wait 0.2", "click Panel2/MainPanel/MenuButton");
+		game.Run("wait 0.2", "drag 0 2 2 0", "wait 3", "click FinishPopup/Next", "wait 1", "click Panel2/MainPanel/MenuButton");
 		Assert.Equal(Vector3.zero, GameObject.Find("Panel2").transform.localScale);
 		Assert.Equal(Vector3.one, GameObject.Find("Panel1").transform.localScale);
 		Assert.True(GameObject.Find("LevelPanel").transform.localPosition.y < 0f);

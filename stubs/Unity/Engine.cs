@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop, driven by the host one frame (1/30 s) at a time: new
-// components get Awake, OnEnable and Start, then Update runs, coroutines resume, destroys and a
-// pending scene load happen. Lifecycle and message methods are found by name, private too.
+// components get Awake, OnEnable and Start, then Update runs, coroutines resume (those of a
+// destroyed object stop), destroys and a pending scene load happen. Lifecycle and message
+// methods are found by name, private too.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,7 +85,7 @@ namespace UnityEngine
 							CallIfPresent(c, "Update");
 			Input.EndFrame();
 			foreach (Coroutine co in coroutines.ToList())
-				if (!co.done && IsReady(co))
+				if (!co.done && !co.owner.destroyed && IsReady(co))
 					Step(co);
 			coroutines.RemoveAll(co => co.done || co.owner.destroyed);
 			foreach (Object o in destroyQueue.ToList())

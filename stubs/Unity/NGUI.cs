@@ -1,5 +1,5 @@
 // Replacement for the NGUI library the scripts use: UILabel, UISprite, UIAtlas, UISpriteAnimation,
-// TweenPosition, UILocalize and Localization, with the members the scripts call.
+// TweenPosition, UILocalize, Localization and UIButtonMessage, with the members the scripts call.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -137,4 +137,13 @@ public class UILocalize : MonoBehaviour
 	public string key;
 
 	public void Localize() { GetComponent<UILabel>().text = Localization.instance.Get(key); }
+}
+
+/// <summary>On a click, sends functionName to target, as a scene wires an NGUI button.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() { target.SendMessage(functionName); }
 }

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine's services and plain components: Time, Input, Screen, Camera,
 // Application, PlayerPrefs (a file under persistentDataPath), Debug (prints to the console),
 // Resources (prefabs the host registers, text files from Resources/, blank placeholders for art
-// and sound), and the silent or recording components AudioSource, Animator, BoxCollider.
+// and sound), and the silent or recording components AudioSource, Animator (with animation
+// events), BoxCollider.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -200,11 +201,36 @@ namespace UnityEngine
 		public void Play() { played.Add(clip == null ? "" : clip.name); }
 	}
 
-	/// <summary>Records the state it was asked to play.</summary>
+	/// <summary>Records the state it was asked to play; an event registered for a state is sent to
+	/// its object once the event's time has passed after Play, as a clip's animation event.</summary>
 	public class Animator : Behaviour
 	{
 		public string state;
-		public void Play(string stateName) { state = stateName; }
+		readonly Dictionary<string, KeyValuePair<float, string>> events = new Dictionary<string, KeyValuePair<float, string>>();
+		float playedAt;
+		bool fired;
+
+		public void Play(string stateName)
+		{
+			state = stateName;
+			playedAt = Time.time;
+			fired = false;
+		}
+
+		/// <summary>Registers the method an animation event of the state's clip calls, at that time into the clip.</summary>
+		public void AddEvent(string stateName, float time, string functionName)
+		{
+			events[stateName] = new KeyValuePair<float, string>(time, functionName);
+		}
+
+		void Update()
+		{
+			if (!fired && state != null && events.TryGetValue(state, out KeyValuePair<float, string> e) && Time.time - playedAt >= e.Key - 0.0001f)
+			{
+				fired = true;
+				gameObject.SendMessage(e.Value);
+			}
+		}
 	}
 
 	public class BoxCollider : Behaviour { }
