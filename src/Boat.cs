@@ -277,7 +277,8 @@ public class Boat : MonoBehaviour {
 	}
 	
 	private void OnPress(bool isPressed) {
-		if(!isFull)
+		// A release after the boat has already snapped into place is not a second move.
+		if(!isFull && (isPressed || mPressed))
 		{
 			mPressed = isPressed;
 			
@@ -453,7 +454,7 @@ public class Boat : MonoBehaviour {
 				//snap into the place
 				onRelease();
 			}
-			if(!seat2Occupied && GameObject.Find("Main").GetComponent<VikingManager>().spotHasViking(spotColTemp + (int)seat2Relative.x, 
+			if(mPressed && !seat2Occupied && GameObject.Find("Main").GetComponent<VikingManager>().spotHasViking(spotColTemp + (int)seat2Relative.x, 
 			                                                                                         spotRowTemp + (int)seat2Relative.y))
 			{
 				//snap into the place

@@ -65,14 +65,14 @@ public class ButtonScrollEffect : MonoBehaviour {
 		float z = 0;
 
 		// Area 2 lies between left and middle flags, area 3 between middle and right; depth is
-		// only recomputed there. Example: effectDepth 300, distance 200, 50 from midFlag gives z =
-		// 300 - 75 = 225.
+		// only recomputed there, whichever way the button moves. Example: effectDepth 300,
+		// distance 200, 50 from midFlag gives z = 300 - 75 = 225.
 		if (area == 2) {
 			if (dir == direction.noDirection) {
 				float len = Mathf.Abs (transform.position.x - midFlag);
 				z = effectDepth - (len * effectDepth) / distance;
 				rectTransform.localPosition = new Vector3 (rectTransform.localPosition.x, rectTransform.localPosition.y, -1 * z);
-			} else if (dir == direction.left) {
+			} else {
 				float len = Mathf.Abs (transform.position.x - leftFlag);		
 				z = (len * effectDepth) / distance;
 				rectTransform.localPosition = new Vector3 (rectTransform.localPosition.x, rectTransform.localPosition.y, -1 * z);
@@ -82,7 +82,7 @@ public class ButtonScrollEffect : MonoBehaviour {
 				float len = Mathf.Abs (transform.position.x - rightFlag);
 				z = (len * effectDepth) / distance;
 				rectTransform.localPosition = new Vector3 (rectTransform.localPosition.x, rectTransform.localPosition.y, -1 * z);
-			} else if (dir == direction.left) {
+			} else {
 				float len = Mathf.Abs (transform.position.x - midFlag);
 				z = effectDepth - (len * effectDepth) / distance;
 				rectTransform.localPosition = new Vector3 (rectTransform.localPosition.x, rectTransform.localPosition.y, -1 * z);

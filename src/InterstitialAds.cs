@@ -11,6 +11,8 @@ public class InterstitialAds : MonoBehaviour {
 
 	bool isAdsActive;
 
+	bool isAdFailed;
+
 	// Use this for initialization
 	void Start () {
 		info = GameObject.Find ("Info").GetComponent<UILabel> ();
@@ -39,6 +41,7 @@ public class InterstitialAds : MonoBehaviour {
 		AdRequest request = new AdRequest.Builder().Build();
 
 		interstitial.OnAdClosed += Interstitial_OnAdClosed;
+		interstitial.OnAdFailedToLoad += Interstitial_OnAdFailedToLoad;
 
 		interstitial.LoadAd(request);
 	}
@@ -47,14 +50,15 @@ public class InterstitialAds : MonoBehaviour {
 
 	/// <summary>
 	/// Polls every frame until the ad loads, then shows it; the finish popup follows via
-	/// OnAdClosed. Without ads it plays music and shows the popup at once.
+	/// OnAdClosed. Without ads, or once the ad has failed to load, it plays music and shows the
+	/// popup at once.
 	/// </summary>
 	public IEnumerator showInterstitial(){
 
 		if (isAdsActive) {
 			bool isShowed = false;
 
-			while (!isShowed) {
+			while (!isShowed && !isAdFailed) {
 				if (interstitial.IsLoaded ()) {
 					isShowed = true;
 					interstitial.Show ();
@@ -62,7 +66,8 @@ public class InterstitialAds : MonoBehaviour {
 
 				yield return new WaitForEndOfFrame ();
 			}
-		} else {
+		}
+		if (!isAdsActive || isAdFailed) {
 			
 			GameObject.Find("Background").GetComponent<AudioSource>().Play();
 			GameObject.Find ("Main").GetComponent<VikingManager> ().showFinishPopup ();
@@ -72,6 +77,10 @@ public class InterstitialAds : MonoBehaviour {
 
 	private void Interstitial_OnAdClosed(object sender, System.EventArgs e){
 		GameObject.Find ("Main").GetComponent<VikingManager> ().showFinishPopup ();
+	}
+
+	private void Interstitial_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e){
+		isAdFailed = true;
 	}
 
 

@@ -124,9 +124,10 @@ public class Viking : MonoBehaviour {
 		dropAnimActive = true;
 
 		Destroy(transform.FindChild("Animation").GetComponent<UISpriteAnimation>());
-		transform.FindChild ("Animation").gameObject.AddComponent<UISpriteAnimation> ().framesPerSecond = 6;
-		transform.FindChild ("Animation").GetComponent<UISpriteAnimation>().loop = false;
-		transform.FindChild ("Animation").GetComponent<UISpriteAnimation>().namePrefix = "dusme0";
+		UISpriteAnimation dropAnimation = transform.FindChild ("Animation").gameObject.AddComponent<UISpriteAnimation> ();
+		dropAnimation.framesPerSecond = 6;
+		dropAnimation.loop = false;
+		dropAnimation.namePrefix = "dusme0";
 		GetComponent<AudioSource> ().Play ();
 		// The viking's old cell and the boat's anchor cell are passed on to the manager.
 		GameObject.Find("Main").GetComponent<VikingManager>().vikingPlaced(Col,Row,currentSpot.On, currentSpot.On.GetComponent<Boat>().spotCol, currentSpot.On.GetComponent<Boat>().spotRow);

@@ -122,7 +122,7 @@ public class VikingManager : MonoBehaviour
 		{
 			// Sixteen level buttons per page; integer division plus one, so 16 levels give 2 pages
 			// and 15 give 1.
-			levelPageCount = questions.Count / 16 + 1;
+			levelPageCount = (questions.Count + 15) / 16;
 		}
 	}
 
@@ -168,7 +168,7 @@ public class VikingManager : MonoBehaviour
 		{
 			questions.Add(new List<VikingQuestion>());
 		}
-		levelPageCount = questions.Count / 16 + 1;
+		levelPageCount = (questions.Count + 15) / 16;
 		foreach (XmlNode item in elementsByTagName)
 		{
 			// Level fills both Id and Level; the first entry of each bucket is what GetQuestion

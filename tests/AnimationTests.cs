@@ -41,6 +41,9 @@ public class AnimationTests
 		Assert.Equal(-300f, Slide(3).localPosition.z, 2);
 		Assert.True(Game.Find<Button>("SlidePanel_3").interactable);
 		Assert.False(Game.Find<Button>("SlidePanel_2").interactable);
+		game.Run("scroll 0.3");
+		Assert.True(Slide(2).localPosition.z < -150f);
+		Assert.True(Slide(3).localPosition.z > -150f);
 	}
 
 	[Fact]

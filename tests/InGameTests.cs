@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Xml;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -50,6 +51,9 @@ public class InGameTests
 		Assert.True(boat.GetComponent<Boat>().isFull);
 		Assert.Equal(1, boat.transform.FindChild("Seat1").childCount);
 		Assert.StartsWith("yukselme", GameObject.Find("Animation(Clone)").GetComponent<UISprite>().spriteName);
+		UISpriteAnimation drop = boat.transform.FindChild("Seat1").GetChild(0).FindChild("Animation").GetComponent<UISpriteAnimation>();
+		Assert.Equal("dusme0", drop.namePrefix);
+		Assert.False(drop.loop);
 		game.Run("wait 1.5", "drag 2 2 0 2");
 		Assert.Equal("..BB..", Host.BoardRows()[2]);
 		Assert.Null(GameObject.Find("Animation(Clone)"));
@@ -67,7 +71,17 @@ public class InGameTests
 		Assert.Equal(2, Engine.Objects.Count(o => o.name == "Circle" && o.activeInHierarchy));
 		game.Run("wait 0.5", "tap 3 3");
 		Assert.Equal(".VB...", Host.BoardRows()[3]);
+		Assert.Equal(1, Game.Manager.currentMove);
 		Assert.Equal(0, Engine.Objects.Count(o => o.name == "Circle" && o.activeInHierarchy));
+	}
+
+	[Fact]
+	public void BothSeatsOfATwoSeatBoatMeetingVikingsCountOneMove()
+	{
+		game.Start("--scene", "InGame", "--level", "30");
+		game.Run("wait 0.2", "drag 1 2 1 0");
+		Assert.Equal("B.B...\n1.B...\n2.B...", string.Join("\n", Host.BoardRows().Skip(2).Take(3)));
+		Assert.Equal(1, Game.Manager.currentMove);
 	}
 
 	[Fact]
@@ -98,6 +112,25 @@ public class InGameTests
 		Assert.Equal("FinishPopup", Game.Find<Animator>("FinishPopup").state);
 		Assert.Equal("SÜRE", Game.Find<UILabel>("FinishTimeLabel").text);
 		Assert.Equal(5, PlayerPrefs.GetInt("LastPlayedLevel"));
+	}
+
+	[Fact]
+	public void AnInterstitialThatFailsToLoadLeavesThePopupToFollow()
+	{
+		game.Prefs("FirstDegreeAds=3\n");
+		InterstitialAd.noFill = true;
+		try
+		{
+			game.Start("--scene", "InGame", "--level", "1");
+			string output = game.Run("wait 0.2", "drag 0 2 2 0", "wait 1.5");
+			Assert.DoesNotContain("interstitial shown", output);
+			Assert.Single(Game.Find<AudioSource>("Background").played);
+			Assert.Equal("FinishPopup", Game.Find<Animator>("FinishPopup").state);
+		}
+		finally
+		{
+			InterstitialAd.noFill = false;
+		}
 	}
 
 	[Theory]

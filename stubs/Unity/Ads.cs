@@ -1,6 +1,6 @@
 // Plain stand-ins for the ad, analytics and device services the game calls: GoogleMobileAds.Api
-// (prints `ads: ...`; an interstitial is loaded after LoadAd and Show raises OnAdClosed as a player
-// closing it), TapjoyUnity (prints `tapjoy: ...`) and LocalNotification (keeps the pending
+// (prints `ads: ...`; an interstitial is loaded after LoadAd, or raises OnAdFailedToLoad when a
+// test sets noFill, and Show raises OnAdClosed as a player closing it), TapjoyUnity (prints `tapjoy: ...`) and LocalNotification (keeps the pending
 // reminders and prints `notification: ...` with their ids after each call).
 using System;
 using System.Collections.Generic;
@@ -38,15 +38,28 @@ namespace GoogleMobileAds.Api
 		public void Destroy() { Console.WriteLine("ads: banner destroyed"); }
 	}
 
+	public class AdFailedToLoadEventArgs : EventArgs
+	{
+		public string Message { get; set; }
+	}
+
 	public class InterstitialAd
 	{
+		public static bool noFill;
 		bool loaded;
 		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
 		public InterstitialAd(string adUnitId) { }
 
 		public void LoadAd(AdRequest request)
 		{
+			if (noFill)
+			{
+				Console.WriteLine("ads: interstitial failed to load");
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+				return;
+			}
 			loaded = true;
 			Console.WriteLine("ads: interstitial loaded");
 		}

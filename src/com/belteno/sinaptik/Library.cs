@@ -34,7 +34,7 @@ namespace com.belteno.sinaptik {
 			// Splits three digits at a time from the right; expects a whole number, since any
 			// decimal text is grouped too.
 			while(tempMoney.Length > 3) {
-				finalMoney = finalMoney + "." + tempMoney.Substring(tempMoney.Length - 3);
+				finalMoney = "." + tempMoney.Substring(tempMoney.Length - 3) + finalMoney;
 				tempMoney = tempMoney.Substring(0, tempMoney.Length - 3);
 			}
 
@@ -134,29 +134,29 @@ namespace com.belteno.sinaptik {
 			case 0:
 				return string.Empty;
 			case 1:
-				return "Ocak Günü";
+				return "Ocak";
 			case 2:
-				return "Şubat Günü";
+				return "Şubat";
 			case 3:
-				return "Mart Günü";
+				return "Mart";
 			case 4:
-				return "Nisan Günü";
+				return "Nisan";
 			case 5:
-				return "Mayıs Günü";
+				return "Mayıs";
 			case 6:
-				return "Haziran Günü";
+				return "Haziran";
 			case 7:
-				return "Temmuz Günü";
+				return "Temmuz";
 			case 8:
-				return "Ağustos Günü";
+				return "Ağustos";
 			case 9:
-				return "Eylül Günü";
+				return "Eylül";
 			case 10:
-				return "Ekim Günü";
+				return "Ekim";
 			case 11:
-				return "Kasım Günü";
+				return "Kasım";
 			case 12:
-				return "Aralık Günü";
+				return "Aralık";
 			default :
 				return string.Empty;
 			}
