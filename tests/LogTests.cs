@@ -130,7 +130,7 @@ public class LogTests
 		Assert.Equal("", Library.getFormattedUsername(null));
 		Assert.Equal("Pazartesi Günü", Library.GetDay(1));
 		Assert.Equal("", Library.GetDay(8));
-		Assert.Equal("Aralık Günü", Library.GetMonth(12));
+		Assert.Equal("Aralık", Library.GetMonth(12));
 		Assert.Equal("3.lüğü", Library.GetOrderString(3));
 		Assert.Equal("7.liği", Library.GetOrderString(7));
 	}
