@@ -120,8 +120,7 @@ public class VikingManager : MonoBehaviour
 		objs = new List<GameObject>();
 		if (questions.Count > 0)
 		{
-			// Sixteen level buttons per page; integer division plus one, so 16 levels give 2 pages
-			// and 15 give 1.
+			// Sixteen level buttons per page, rounded up, so 16 levels give 1 page and 17 give 2.
 			levelPageCount = (questions.Count + 15) / 16;
 		}
 	}
