@@ -144,9 +144,9 @@ public class VikingManager : MonoBehaviour
 			{
 				currentTime += Time.deltaTime;
 				// Minutes and whole seconds of the run; 75.4s gives 01:15.
-				int num = (int)(currentTime / 60f);
-				int num2 = (int)(currentTime % 60f);
-				textTime = string.Format("{0:00}:{1:00}", num, num2);
+				int minutes = (int)(currentTime / 60f);
+				int seconds = (int)(currentTime % 60f);
+				textTime = string.Format("{0:00}:{1:00}", minutes, seconds);
 				GameObject.Find("Time").GetComponent<UILabel>().text = textTime.ToString();
 				// Runs every frame while the level is live, so seat detection and hover state
 				// follow boat moves without any extra event.
@@ -179,17 +179,17 @@ public class VikingManager : MonoBehaviour
 
 	private void initBoard()
 	{
-		board = new GameObject[6, 6];
-		for (int i = 0; i < 6; i++)
+		board = new GameObject[gridSize, gridSize];
+		for (int i = 0; i < gridSize; i++)
 		{
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < gridSize; j++)
 			{
-				GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load("Spot"));
+				GameObject spot = (GameObject)Object.Instantiate(Resources.Load("Spot"));
 				// Spots are 100 units apart starting at (-134, 300); x grows with column and y
 				// falls with row, so row 0 is the top row.
-				gameObject.GetComponent<VikingSpot>().createSpot(j, i, new Vector3(-134 + 100 * j, 300 - 100 * i, -1f));
+				spot.GetComponent<VikingSpot>().createSpot(j, i, new Vector3(-134 + 100 * j, 300 - 100 * i, -1f));
 				// The board is indexed [col, row], not [row, col].
-				board[j, i] = gameObject;
+				board[j, i] = spot;
 			}
 		}
 	}
@@ -198,61 +198,61 @@ public class VikingManager : MonoBehaviour
 	{
 		// The layout is one token per cell, read row by row; index i maps to column i % 6 and row
 		// i / 6. Two separators in a row produce an empty token, which shifts every later cell.
-		char[] separator = new char[6] { ' ', ',', '.', ':', '\t', '\n' };
-		string[] array = pickedQuestion.Split(separator);
-		for (int i = 0; i < array.Length; i++)
+		char[] separator = new char[] { ' ', ',', '.', ':', '\t', '\n' };
+		string[] cells = pickedQuestion.Split(separator);
+		for (int i = 0; i < cells.Length; i++)
 		{
-			if (array[i] == "1")
+			if (cells[i] == "1")
 			{
-				GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load("Viking"));
-				gameObject.GetComponent<Viking>().Create(i % 6, i / 6, board);
-				objs.Add(gameObject);
+				GameObject viking = (GameObject)Object.Instantiate(Resources.Load("Viking"));
+				viking.GetComponent<Viking>().Create(i % gridSize, i / gridSize, board);
+				objs.Add(viking);
 			}
 			else
 			{
-				if (array[i] == "0")
+				if (cells[i] == "0")
 				{
 					continue;
 				}
-				char[] array2 = array[i].ToCharArray();
+				char[] token = cells[i].ToCharArray();
 				// Boat token: second character is orientation 1-4 (LEFT..DOWN), third is capacity,
 				// both ASCII digits; the first character is not read. "x23" gives orientation 2
 				// and capacity 3.
-				int orientation = array2[1] - 48;
-				int capacity = array2[2] - 48;
-				GameObject item = createBoat(orientation, capacity, i % 6, i / 6);
-				objs.Add(item);
+				int orientation = token[1] - '0';
+				int capacity = token[2] - '0';
+				GameObject boat = createBoat(orientation, capacity, i % gridSize, i / gridSize);
+				objs.Add(boat);
 			}
 		}
 	}
 
 	public GameObject createBoat(int orientation, int capacity, int col, int row)
 	{
-		GameObject gameObject;
+		GameObject boat;
 		// Prefab name is orientation prefix plus capacity, e.g. BoatVU2; a capacity with no
 		// matching prefab makes Instantiate fail.
 		switch (orientation)
 		{
 		case 1:
-			gameObject = (GameObject)Object.Instantiate(Resources.Load("BoatHL" + capacity));
+			boat = (GameObject)Object.Instantiate(Resources.Load("BoatHL" + capacity));
 			break;
 		case 2:
-			gameObject = (GameObject)Object.Instantiate(Resources.Load("BoatHR" + capacity));
+			boat = (GameObject)Object.Instantiate(Resources.Load("BoatHR" + capacity));
 			break;
 		case 3:
-			gameObject = (GameObject)Object.Instantiate(Resources.Load("BoatVU" + capacity));
+			boat = (GameObject)Object.Instantiate(Resources.Load("BoatVU" + capacity));
 			break;
 		case 4:
-			gameObject = (GameObject)Object.Instantiate(Resources.Load("BoatVD" + capacity));
+			boat = (GameObject)Object.Instantiate(Resources.Load("BoatVD" + capacity));
 			break;
 		default:
 			// Any orientation outside 1-4 leaves null, which throws on the GetComponent call
 			// below.
-			gameObject = null;
+			boat = null;
 			break;
 		}
-		gameObject.GetComponent<Boat>().setBoat(orientation, capacity, col, row);
-		return gameObject;
+		boat.GetComponent<Boat>().setBoat(orientation, capacity, col, row);
+		return boat;
 	}
 
 	public void placeBoatToBoard(int x, int y, GameObject go, string type)
@@ -286,14 +286,14 @@ public class VikingManager : MonoBehaviour
 	{
 		// Each tier keeps its own counter in PlayerPrefs and it persists across sessions. Levels
 		// 1-12 show an ad every 4th finish, 13-33 every 2nd, and later levels every time.
-		int @int = PlayerPrefs.GetInt("FirstDegreeAds", 0);
-		int int2 = PlayerPrefs.GetInt("SecondDegreeAds", 0);
-		int int3 = PlayerPrefs.GetInt("ThirdDegreeAds", 0);
+		int firstDegreeAds = PlayerPrefs.GetInt("FirstDegreeAds", 0);
+		int secondDegreeAds = PlayerPrefs.GetInt("SecondDegreeAds", 0);
+		int thirdDegreeAds = PlayerPrefs.GetInt("ThirdDegreeAds", 0);
 		if (levelIndex <= 12)
 		{
-			@int++;
-			PlayerPrefs.SetInt("FirstDegreeAds", @int);
-			if (@int % 4 == 0)
+			firstDegreeAds++;
+			PlayerPrefs.SetInt("FirstDegreeAds", firstDegreeAds);
+			if (firstDegreeAds % 4 == 0)
 			{
 				return true;
 			}
@@ -301,16 +301,16 @@ public class VikingManager : MonoBehaviour
 		}
 		if (levelIndex <= 33)
 		{
-			int2++;
-			PlayerPrefs.SetInt("SecondDegreeAds", int2);
-			if (int2 % 2 == 0)
+			secondDegreeAds++;
+			PlayerPrefs.SetInt("SecondDegreeAds", secondDegreeAds);
+			if (secondDegreeAds % 2 == 0)
 			{
 				return true;
 			}
 			return false;
 		}
-		int3++;
-		PlayerPrefs.SetInt("ThirdDegreeAds", int3);
+		thirdDegreeAds++;
+		PlayerPrefs.SetInt("ThirdDegreeAds", thirdDegreeAds);
 		return true;
 	}
 
@@ -319,9 +319,9 @@ public class VikingManager : MonoBehaviour
 		GameObject.Find("TransparentBack").transform.localScale = new Vector3(1152f, 720f, 1f);
 		GameObject.Find("Manager").GetComponent<InterstitialAds>().destroyInterstitial();
 		findStarCount();
-		int num = (int)(currentTime / 60f);
-		int num2 = (int)(currentTime % 60f);
-		GameObject.Find("FinishTime").GetComponent<UILabel>().text = $"{num:00}:{num2:00}";
+		int minutes = (int)(currentTime / 60f);
+		int seconds = (int)(currentTime % 60f);
+		GameObject.Find("FinishTime").GetComponent<UILabel>().text = $"{minutes:00}:{seconds:00}";
 		GameObject.Find("Move").GetComponent<UILabel>().text = currentMove.ToString();
 		GameObject.Find("Point").GetComponent<UILabel>().text = currentPoint.ToString();
 		// Turkish keeps the labels set in the scene; every other language gets the English labels.
@@ -336,9 +336,9 @@ public class VikingManager : MonoBehaviour
 		}
 		// Save runs after findStarCount because it writes the vikingStarState set there.
 		Save();
-		GameObject gameObject = GameObject.Find("FinishPopup");
-		gameObject.GetComponent<Animator>().Play("FinishPopup");
-		gameObject.GetComponent<Animator>().enabled = true;
+		GameObject finishPopup = GameObject.Find("FinishPopup");
+		finishPopup.GetComponent<Animator>().Play("FinishPopup");
+		finishPopup.GetComponent<Animator>().enabled = true;
 	}
 
 	private void CheckExistsXML()
@@ -391,150 +391,150 @@ public class VikingManager : MonoBehaviour
 			// Levels past count take the locked, empty-star branch further down.
 			if (i <= count)
 			{
-				foreach (XmlNode item in elementsByTagName)
+				foreach (XmlNode questionsNode in elementsByTagName)
 				{
-					XmlNodeList childNodes = item.ChildNodes;
+					XmlNodeList childNodes = questionsNode.ChildNodes;
 					if (childNodes[i - 1].InnerText == "1,1,1")
 					{
-						Transform transform = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
-						foreach (Transform item2 in transform)
+						Transform button = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
+						foreach (Transform child in button)
 						{
-							if (item2.transform.name == "Stars")
+							if (child.transform.name == "Stars")
 							{
-								foreach (Transform item3 in item2)
+								foreach (Transform star in child)
 								{
-									if (item3.gameObject.transform.name == "Star1")
+									if (star.gameObject.transform.name == "Star1")
 									{
-										item3.gameObject.GetComponent<UISprite>().spriteName = "Star_Icon";
-										item3.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
+										star.gameObject.GetComponent<UISprite>().spriteName = "Star_Icon";
+										star.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
 									}
-									else if (item3.gameObject.transform.name == "Star2" || item3.gameObject.transform.name == "Star3")
+									else if (star.gameObject.transform.name == "Star2" || star.gameObject.transform.name == "Star3")
 									{
-										item3.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
-										item3.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
+										star.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
+										star.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
 									}
 								}
 							}
-							if (item2.transform.name == "LevelState")
+							if (child.transform.name == "LevelState")
 							{
-								item2.localScale = new Vector3(0f, 0f, 0f);
+								child.localScale = new Vector3(0f, 0f, 0f);
 							}
-							if (item2.transform.name == "LevelLabel")
+							if (child.transform.name == "LevelLabel")
 							{
-								item2.GetComponent<UILabel>().enabled = true;
+								child.GetComponent<UILabel>().enabled = true;
 							}
-							if (item2.transform.name == "Bg")
+							if (child.transform.name == "Bg")
 							{
-								item2.gameObject.GetComponent<UISprite>().spriteName = "Active";
+								child.gameObject.GetComponent<UISprite>().spriteName = "Active";
 							}
 						}
 					}
 					else if (childNodes[i - 1].InnerText == "1,2,1")
 					{
-						Transform transform2 = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
-						foreach (Transform item4 in transform2)
+						Transform button = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
+						foreach (Transform child in button)
 						{
-							if (item4.transform.name == "Stars")
+							if (child.transform.name == "Stars")
 							{
-								foreach (Transform item5 in item4)
+								foreach (Transform star in child)
 								{
-									if (item5.gameObject.transform.name == "Star1" || item5.gameObject.transform.name == "Star2")
+									if (star.gameObject.transform.name == "Star1" || star.gameObject.transform.name == "Star2")
 									{
-										item5.gameObject.GetComponent<UISprite>().spriteName = "Star_Icon";
-										item5.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
+										star.gameObject.GetComponent<UISprite>().spriteName = "Star_Icon";
+										star.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
 										pointMarket = 20;
 									}
-									else if (item5.gameObject.transform.name == "Star3")
+									else if (star.gameObject.transform.name == "Star3")
 									{
-										item5.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
-										item5.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
+										star.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
+										star.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
 									}
 								}
 							}
-							if (item4.transform.name == "LevelState")
+							if (child.transform.name == "LevelState")
 							{
-								item4.localScale = new Vector3(0f, 0f, 0f);
+								child.localScale = new Vector3(0f, 0f, 0f);
 							}
-							if (item4.transform.name == "LevelLabel")
+							if (child.transform.name == "LevelLabel")
 							{
-								item4.GetComponent<UILabel>().enabled = true;
+								child.GetComponent<UILabel>().enabled = true;
 							}
-							if (item4.transform.name == "Bg")
+							if (child.transform.name == "Bg")
 							{
-								item4.gameObject.GetComponent<UISprite>().spriteName = "Active";
+								child.gameObject.GetComponent<UISprite>().spriteName = "Active";
 							}
 						}
 					}
 					else if (childNodes[i - 1].InnerText == "1,3,1")
 					{
-						Transform transform3 = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
-						foreach (Transform item6 in transform3)
+						Transform button = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
+						foreach (Transform child in button)
 						{
-							if (item6.transform.name == "Stars")
+							if (child.transform.name == "Stars")
 							{
-								foreach (Transform item7 in item6)
+								foreach (Transform star in child)
 								{
-									item7.gameObject.GetComponent<UISprite>().spriteName = "Star_Icon";
-									item7.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
+									star.gameObject.GetComponent<UISprite>().spriteName = "Star_Icon";
+									star.localScale = new Vector3(0.10625f, 0.1f, 0.003125f);
 								}
 							}
-							if (item6.transform.name == "LevelState")
+							if (child.transform.name == "LevelState")
 							{
-								item6.localScale = new Vector3(0f, 0f, 0f);
+								child.localScale = new Vector3(0f, 0f, 0f);
 							}
-							if (item6.transform.name == "LevelLabel")
+							if (child.transform.name == "LevelLabel")
 							{
-								item6.GetComponent<UILabel>().enabled = true;
+								child.GetComponent<UILabel>().enabled = true;
 							}
-							if (item6.transform.name == "Bg")
+							if (child.transform.name == "Bg")
 							{
-								item6.gameObject.GetComponent<UISprite>().spriteName = "Active";
+								child.gameObject.GetComponent<UISprite>().spriteName = "Active";
 							}
 						}
 					}
 					else
 					{
-						Transform transform4 = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
-						foreach (Transform item8 in transform4)
+						Transform button = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
+						foreach (Transform child in button)
 						{
-							if (item8.transform.name == "Stars")
+							if (child.transform.name == "Stars")
 							{
-								foreach (Transform item9 in item8)
+								foreach (Transform star in child)
 								{
-									item9.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
-									item9.localScale = new Vector3(0f, 0f, 0f);
+									star.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
+									star.localScale = new Vector3(0f, 0f, 0f);
 								}
 							}
-							if (item8.transform.name == "LevelState")
+							if (child.transform.name == "LevelState")
 							{
-								item8.localScale = new Vector3(0f, 0f, 0f);
+								child.localScale = new Vector3(0f, 0f, 0f);
 							}
-							if (item8.transform.name == "Bg")
+							if (child.transform.name == "Bg")
 							{
-								item8.gameObject.GetComponent<UISprite>().spriteName = "Unactive";
+								child.gameObject.GetComponent<UISprite>().spriteName = "Unactive";
 							}
 						}
 					}
 				}
 				continue;
 			}
-			Transform transform5 = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
-			foreach (Transform item10 in transform5)
+			Transform levelButton = GameObject.Find("LevelButton" + (i - levelPage * 16)).transform;
+			foreach (Transform child in levelButton)
 			{
-				if (item10.transform.name == "Stars")
+				if (child.transform.name == "Stars")
 				{
-					foreach (Transform item11 in item10)
+					foreach (Transform star in child)
 					{
-						item11.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
+						star.gameObject.GetComponent<UISprite>().spriteName = "Empty_Star_Icon";
 					}
 				}
-				if (item10.transform.name == "LevelState")
+				if (child.transform.name == "LevelState")
 				{
-					item10.localScale = new Vector3(0f, 0f, 0f);
+					child.localScale = new Vector3(0f, 0f, 0f);
 				}
-				if (item10.transform.name == "Bg")
+				if (child.transform.name == "Bg")
 				{
-					item10.gameObject.GetComponent<UISprite>().spriteName = "Unactive";
+					child.gameObject.GetComponent<UISprite>().spriteName = "Unactive";
 				}
 			}
 		}
@@ -542,30 +542,29 @@ public class VikingManager : MonoBehaviour
 
 	private void addToLog(string isPassed, Transform levelButton)
 	{
-		List<string> list = new List<string>();
-		list.Add(currentQuestion.Id.ToString());
-		list.Add(currentQuestion.Level.ToString());
-		list.Add((lastTime - currentTime).ToString());
-		list.Add(isPassed);
-		list.Add(currentMove.ToString());
-		levelInfo.Add(list);
-		int num = 0;
+		List<string> info = new List<string>();
+		info.Add(currentQuestion.Id.ToString());
+		info.Add(currentQuestion.Level.ToString());
+		info.Add((lastTime - currentTime).ToString());
+		info.Add(isPassed);
+		info.Add(currentMove.ToString());
+		levelInfo.Add(info);
+		int loggedMoves = 0;
 		// Move count stored in the log is one less than currentMove when above 1: 5 moves logs 4,
 		// 1 logs 1, 0 logs 0.
 		if (currentMove > 1)
 		{
-			num = currentMove - 1;
+			loggedMoves = currentMove - 1;
 		}
 		else if (currentMove == 1)
 		{
-			num = currentMove;
+			loggedMoves = currentMove;
 		}
-		int point = (int)currentTime;
-		int num2 = currentQuestion.Level;
-		steps = num;
+		int seconds = (int)currentTime;
+		steps = loggedMoves;
 		MainScript.Instance.totalPoint += pointMarket;
 		MainScript.Instance.gameCount++;
-		MainScript.Instance.addLogAll(pointMarket, num, point, System.DateTime.Now, MainScript.Instance.currentGame, num2);
+		MainScript.Instance.addLogAll(pointMarket, loggedMoves, seconds, System.DateTime.Now, MainScript.Instance.currentGame, currentQuestion.Level);
 		MainScript.Instance.writeToExistingDoc(Application.persistentDataPath + "/" + fileNameLog + ".xml", LogAsset);
 		levelFinish = true;
 	}
@@ -581,9 +580,9 @@ public class VikingManager : MonoBehaviour
 		objs.Clear();
 		// Spots must be cleared before setBoard, because placing pieces marks spots full and boat
 		// bounds read isFull.
-		for (int j = 0; j < 6; j++)
+		for (int j = 0; j < gridSize; j++)
 		{
-			for (int k = 0; k < 6; k++)
+			for (int k = 0; k < gridSize; k++)
 			{
 				board[j, k].GetComponent<VikingSpot>().resetSpot();
 			}
@@ -626,20 +625,20 @@ public class VikingManager : MonoBehaviour
 			int orientation = go.GetComponent<Boat>().Orientation;
 			// Offset shifts the boat from its anchor spot along its axis: capacity 2 gives 2/6,
 			// about 0.333.
-			float num = capacity / ((capacity + 1f) * 2f);
+			float offset = capacity / ((capacity + 1f) * 2f);
 			switch (orientation)
 			{
 			case 1:
-				go.transform.localPosition = new Vector3(localPosition.x + num, localPosition.y, -1f);
+				go.transform.localPosition = new Vector3(localPosition.x + offset, localPosition.y, -1f);
 				break;
 			case 2:
-				go.transform.localPosition = new Vector3(localPosition.x - num, localPosition.y, -1f);
+				go.transform.localPosition = new Vector3(localPosition.x - offset, localPosition.y, -1f);
 				break;
 			case 3:
-				go.transform.localPosition = new Vector3(localPosition.x, localPosition.y - num, -1f);
+				go.transform.localPosition = new Vector3(localPosition.x, localPosition.y - offset, -1f);
 				break;
 			case 4:
-				go.transform.localPosition = new Vector3(localPosition.x, localPosition.y + num, -1f);
+				go.transform.localPosition = new Vector3(localPosition.x, localPosition.y + offset, -1f);
 				break;
 			}
 			go.GetComponent<Boat>().setBoatSpots(col, row);
@@ -698,7 +697,7 @@ public class VikingManager : MonoBehaviour
 	public Vector4 getBoardBounds(Boat boat)
 	{
 		// Boat length in cells is capacity plus one.
-		int num = boat.Capacity + 1;
+		int length = boat.Capacity + 1;
 		int orientation = boat.Orientation;
 		int direction = boat.Direction;
 		// Returns the world-space drag range as (max x, min x, min y, max y). The scan stops at
@@ -707,42 +706,42 @@ public class VikingManager : MonoBehaviour
 		{
 			int col = boat.spotCol;
 			int row = boat.spotRow;
-			int num2 = 0;
-			int num3 = 6 - num;
-			int num4 = 0;
-			int num5 = 5;
+			int minCol = 0;
+			int maxCol = gridSize - length;
+			int minRow = 0;
+			int maxRow = 5;
 			// Direction 1 on a horizontal boat scans the rows above and below across every cell of
 			// the boat.
 			if (direction == 1)
 			{
-				for (int i = row + 1; i < 6; i++)
+				for (int i = row + 1; i < gridSize; i++)
 				{
-					for (int j = 0; j < num; j++)
+					for (int j = 0; j < length; j++)
 					{
 						if (board[col + j, i].GetComponent<VikingSpot>().isFull)
 						{
-							num5 = i - 1;
+							maxRow = i - 1;
 							break;
 						}
 					}
-					// num5 still being 5 means no blocker yet; a blocker found at row 6 would
+					// maxRow still being 5 means no blocker yet; a blocker found at row 6 would
 					// leave the same value.
-					if (num5 != 5)
+					if (maxRow != 5)
 					{
 						break;
 					}
 				}
-				for (int num6 = row - 1; num6 >= 0; num6--)
+				for (int r = row - 1; r >= 0; r--)
 				{
-					for (int k = 0; k < num; k++)
+					for (int k = 0; k < length; k++)
 					{
-						if (board[col + k, num6].GetComponent<VikingSpot>().isFull)
+						if (board[col + k, r].GetComponent<VikingSpot>().isFull)
 						{
-							num4 = num6 + 1;
+							minRow = r + 1;
 							break;
 						}
 					}
-					if (num4 != 0)
+					if (minRow != 0)
 					{
 						break;
 					}
@@ -752,59 +751,59 @@ public class VikingManager : MonoBehaviour
 			{
 				// The scan starts just past the boat's far end; the max column is blocker minus
 				// length. With length 3 and a blocker at column 5, the range ends at column 2.
-				for (int l = col + num; l < 6; l++)
+				for (int l = col + length; l < gridSize; l++)
 				{
 					if (board[l, row].GetComponent<VikingSpot>().isFull)
 					{
-						num3 = l - num;
+						maxCol = l - length;
 						break;
 					}
 				}
-				for (int num7 = col - 1; num7 >= 0; num7--)
+				for (int c = col - 1; c >= 0; c--)
 				{
-					if (board[num7, row].GetComponent<VikingSpot>().isFull)
+					if (board[c, row].GetComponent<VikingSpot>().isFull)
 					{
-						num2 = num7 + 1;
+						minCol = c + 1;
 						break;
 					}
 				}
 			}
-			return new Vector4(board[num3, 0].transform.position.x, board[num2, 0].transform.position.x, board[0, num4].transform.position.y, board[0, num5].transform.position.y);
+			return new Vector4(board[maxCol, 0].transform.position.x, board[minCol, 0].transform.position.x, board[0, minRow].transform.position.y, board[0, maxRow].transform.position.y);
 		}
-		int col2 = boat.spotCol;
-		int row2 = boat.spotRow;
-		int num8 = 0;
-		int num9 = 5;
-		int num10 = 0;
-		int num11 = 6 - num;
+		int boatCol = boat.spotCol;
+		int boatRow = boat.spotRow;
+		int firstCol = 0;
+		int lastCol = 5;
+		int firstRow = 0;
+		int lastRow = gridSize - length;
 		if (direction == 2)
 		{
-			for (int m = col2 + 1; m < 6; m++)
+			for (int m = boatCol + 1; m < gridSize; m++)
 			{
-				for (int n = 0; n < num; n++)
+				for (int n = 0; n < length; n++)
 				{
-					if (board[m, row2 + n].GetComponent<VikingSpot>().isFull)
+					if (board[m, boatRow + n].GetComponent<VikingSpot>().isFull)
 					{
-						num9 = m - 1;
+						lastCol = m - 1;
 						break;
 					}
 				}
-				if (num9 != 5)
+				if (lastCol != 5)
 				{
 					break;
 				}
 			}
-			for (int num12 = col2 - 1; num12 >= 0; num12--)
+			for (int c = boatCol - 1; c >= 0; c--)
 			{
-				for (int num13 = 0; num13 < num; num13++)
+				for (int n = 0; n < length; n++)
 				{
-					if (board[num12, row2 + num13].GetComponent<VikingSpot>().isFull)
+					if (board[c, boatRow + n].GetComponent<VikingSpot>().isFull)
 					{
-						num8 = num12 + 1;
+						firstCol = c + 1;
 						break;
 					}
 				}
-				if (num8 != 0)
+				if (firstCol != 0)
 				{
 					break;
 				}
@@ -812,74 +811,74 @@ public class VikingManager : MonoBehaviour
 		}
 		else
 		{
-			for (int num14 = row2 + num; num14 < 6; num14++)
+			for (int r = boatRow + length; r < gridSize; r++)
 			{
-				if (board[col2, num14].GetComponent<VikingSpot>().isFull)
+				if (board[boatCol, r].GetComponent<VikingSpot>().isFull)
 				{
-					num11 = num14 - num;
+					lastRow = r - length;
 					break;
 				}
 			}
-			for (int num15 = row2 - 1; num15 >= 0; num15--)
+			for (int r = boatRow - 1; r >= 0; r--)
 			{
-				if (board[col2, num15].GetComponent<VikingSpot>().isFull)
+				if (board[boatCol, r].GetComponent<VikingSpot>().isFull)
 				{
-					num10 = num15 + 1;
+					firstRow = r + 1;
 					break;
 				}
 			}
 		}
-		return new Vector4(board[num9, 0].transform.position.x, board[num8, 0].transform.position.x, board[0, num10].transform.position.y, board[0, num11].transform.position.y);
+		return new Vector4(board[lastCol, 0].transform.position.x, board[firstCol, 0].transform.position.x, board[0, firstRow].transform.position.y, board[0, lastRow].transform.position.y);
 	}
 
 	public void checkVikings()
 	{
-		List<GameObject> list = new List<GameObject>();
-		List<GameObject> list2 = new List<GameObject>();
+		List<GameObject> seat1Vikings = new List<GameObject>();
+		List<GameObject> seat2Vikings = new List<GameObject>();
 		for (int i = 0; i < objs.Count; i++)
 		{
 			if (objs[i].tag == "Viking")
 			{
-				string text = objs[i].GetComponent<Viking>().checkYourself();
+				string seat = objs[i].GetComponent<Viking>().checkYourself();
 				// Vikings in the same seat group are handled together: one match plays the
 				// boarding animation, and several matches make them all hover so the player picks
 				// one.
-				if (text == "Seat1")
+				if (seat == "Seat1")
 				{
-					list.Add(objs[i]);
+					seat1Vikings.Add(objs[i]);
 				}
-				if (text == "Seat2")
+				if (seat == "Seat2")
 				{
-					list2.Add(objs[i]);
+					seat2Vikings.Add(objs[i]);
 				}
 			}
 		}
-		if (list.Count > 0)
+		if (seat1Vikings.Count > 0)
 		{
-			if (list.Count == 1)
+			if (seat1Vikings.Count == 1)
 			{
-				list[0].GetComponent<Viking>().getBoatAnim();
+				seat1Vikings[0].GetComponent<Viking>().getBoatAnim();
 			}
 			else
 			{
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < seat1Vikings.Count; j++)
 				{
-					list[j].GetComponent<Viking>().hover();
+					seat1Vikings[j].GetComponent<Viking>().hover();
 				}
 			}
 		}
-		if (list2.Count <= 0)
+		if (seat2Vikings.Count <= 0)
 		{
 			return;
 		}
-		if (list2.Count == 1)
+		if (seat2Vikings.Count == 1)
 		{
-			list2[0].GetComponent<Viking>().getBoatAnim();
+			seat2Vikings[0].GetComponent<Viking>().getBoatAnim();
 			return;
 		}
-		for (int k = 0; k < list2.Count; k++)
+		for (int k = 0; k < seat2Vikings.Count; k++)
 		{
-			list2[k].GetComponent<Viking>().hover();
+			seat2Vikings[k].GetComponent<Viking>().hover();
 		}
 	}
 
@@ -901,9 +900,9 @@ public class VikingManager : MonoBehaviour
 		{
 			printGap = 0;
 			string text = string.Empty;
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < gridSize; i++)
 			{
-				for (int j = 0; j < 6; j++)
+				for (int j = 0; j < gridSize; j++)
 				{
 					text = text + board[j, i].GetComponent<VikingSpot>().type + "-";
 				}
@@ -915,38 +914,38 @@ public class VikingManager : MonoBehaviour
 	public void setCameraSize()
 	{
 		int num = Mathf.RoundToInt(Camera.allCameras[0].aspect * 100f);
-		float num2 = (float)num / 100f;
+		float aspect = num / 100f;
 		// Aspect is rounded to two decimals, so a 16:9 screen (1.7777) compares equal to 1.78.
 		// Aspects not listed keep the camera's existing size.
-		if (num2 == 1.5f)
+		if (aspect == 1.5f)
 		{
 			Camera.allCameras[0].orthographicSize = 1.07f;
 		}
-		else if (num2 == 1.67f)
+		else if (aspect == 1.67f)
 		{
 			Camera.allCameras[0].orthographicSize = 1.02f;
 		}
-		else if (num2 == 1.78f)
+		else if (aspect == 1.78f)
 		{
 			Camera.allCameras[0].orthographicSize = 0.96f;
 		}
-		else if (num2 == 1.71f)
+		else if (aspect == 1.71f)
 		{
 			Camera.allCameras[0].orthographicSize = 1f;
 		}
-		else if (num2 == 1.6f)
+		else if (aspect == 1.6f)
 		{
 			Camera.allCameras[0].orthographicSize = 1.06f;
 		}
-		else if (num2 == 1.33f)
+		else if (aspect == 1.33f)
 		{
 			Camera.allCameras[0].orthographicSize = 1.065f;
 		}
-		else if (num2 == 1.7f)
+		else if (aspect == 1.7f)
 		{
 			Camera.allCameras[0].orthographicSize = 1.88f;
 		}
-		else if (num2 == 1.66f)
+		else if (aspect == 1.66f)
 		{
 			Camera.allCameras[0].orthographicSize = 1.92f;
 		}
@@ -1036,11 +1035,11 @@ public class VikingManager : MonoBehaviour
 		if (levelFinish)
 		{
 			GameObject.Find("Panel2").transform.localScale = new Vector3(1f, 1f, 1f);
-			TweenPosition component = GameObject.Find("Panel2").transform.FindChild("MainPanel").GetComponent<TweenPosition>();
-			component.Reset();
-			component.Play(true);
-			component.eventReceiver = base.gameObject;
-			component.callWhenFinished = "PanelTweenFinished";
+			TweenPosition tweenPosition = GameObject.Find("Panel2").transform.FindChild("MainPanel").GetComponent<TweenPosition>();
+			tweenPosition.Reset();
+			tweenPosition.Play(true);
+			tweenPosition.eventReceiver = gameObject;
+			tweenPosition.callWhenFinished = "PanelTweenFinished";
 			currentMove = 0;
 			lastTime = (int)currentTime;
 			levelFinish = false;
