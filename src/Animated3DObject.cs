@@ -118,7 +118,7 @@ public class Animated3DObject : MonoBehaviour {
       childObj.transform.SetParent((_objs[objects[i].str]as GameObject).transform);
 
       Debug.Log("asd : " + "Images2/" + objects[i].str.Split('0')[1]);
-      UISprite imgComp = childObj.AddComponent<UISprite>() as UISprite;
+      UISprite imgComp = childObj.AddComponent<UISprite>();
       imgComp.atlas = Resources.Load<UIAtlas>("Animations");
       // The atlas sprite name is the object name up to its first '0'.
       imgComp.spriteName = objects[i].str.Split('0')[0];

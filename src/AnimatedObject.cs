@@ -109,7 +109,7 @@ public class AnimatedObject : MonoBehaviour {
       // "Star02" share one image.
       Sprite sprite = Resources.Load<Sprite>("Images/" + objects[i].str.Split('0')[0]);
 
-      Image image = (_objs[objects[i].str] as GameObject).AddComponent<Image>() as Image;
+      Image image = (_objs[objects[i].str] as GameObject).AddComponent<Image>();
       image.sprite = sprite;
       (_objs[objects[i].str] as GameObject).transform.SetParent(gameObject.transform);
       (_objs[objects[i].str] as GameObject).GetComponent<RectTransform>().sizeDelta = new Vector2(sprite.bounds.size.x * sprite.pixelsPerUnit,sprite.bounds.size.y* sprite.pixelsPerUnit) ;

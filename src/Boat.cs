@@ -314,7 +314,7 @@ public class Boat : MonoBehaviour {
 			// Cells are 102 local units apart; the drag is rounded to the nearest cell. For
 			// example, a drag of 160 gives 1 cell plus a remainder of 58, which is over 51, so it
 			// moves 2 cells.
-			int spotDif = (int)(Mathf.Abs ((int)dist)/102);
+			int spotDif = Mathf.Abs ((int)dist)/102;
 
 			if(Mathf.Abs(dist%102f) > 102.0f/2f)
 			{
@@ -335,7 +335,7 @@ public class Boat : MonoBehaviour {
 			
 			float dist = initialLocalPos.x - gameObject.transform.localPosition.x;
 
-			int spotDif = (int)(Mathf.Abs ((int)dist)/102);
+			int spotDif = Mathf.Abs ((int)dist)/102;
 
 			if(Mathf.Abs(dist%102f) > 102.0f/2f)
 			{
@@ -404,7 +404,7 @@ public class Boat : MonoBehaviour {
 				}
 				float dist = initialLocalPos.x - gameObject.transform.localPosition.x;
 
-				int spotDif = (int)(Mathf.Abs ((int)dist)/102);
+				int spotDif = Mathf.Abs ((int)dist)/102;
 				
 				if(Mathf.Abs(dist%102f) > 102.0f/2f)
 				{
@@ -431,7 +431,7 @@ public class Boat : MonoBehaviour {
 				
 				float dist = initialLocalPos.y - gameObject.transform.localPosition.y;
 
-				int spotDif = (int)(Mathf.Abs ((int)dist)/102);
+				int spotDif = Mathf.Abs ((int)dist)/102;
 				
 				if(Mathf.Abs(dist%102f) > 102.0f/2f)
 				{

@@ -94,9 +94,8 @@ public class MainScript : Singleton<MainScript>
 		
 		CheckExistsLog (fileNamePath, LogAsset);
 		
-		string filePath = fileNamePath;		
 		XmlDocument doc = new XmlDocument ();
-		doc.Load(filePath);
+		doc.Load(fileNamePath);
 				
 		XmlNode dataNode = doc.CreateNode(XmlNodeType.Element, "DATA", null);	
 		
@@ -125,7 +124,7 @@ public class MainScript : Singleton<MainScript>
 		doc.DocumentElement.AppendChild(dataNode);		
 		// CreateText truncates the file; the whole document, old entries included, is rewritten
 		// each call.
-		StreamWriter sw = System.IO.File.CreateText(filePath);
+		StreamWriter sw = System.IO.File.CreateText(fileNamePath);
 		doc.Save(sw);
 		sw.Close();
 		

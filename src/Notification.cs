@@ -8,8 +8,6 @@ using System;
 public class Notification : MonoBehaviour {
 	
 	void Start () {
-		int notificationID = 0;
-		
 		int id = PlayerPrefs.GetInt("NotificationID", 1);
 		if (id > 1)
 		{

@@ -30,7 +30,7 @@ public class ScrollLevel : MonoBehaviour {
 	{
 		// Aspect is rounded to two decimals so float comparisons against 1.33 and 1.5 can match.
 		int num = Mathf.RoundToInt(Camera.allCameras[0].aspect * 100);
-		float aspect = ((float) num) / 100.0f;
+		float aspect = num / 100.0f;
 		
 		if (aspect == 1.33f)
 		{
@@ -54,7 +54,7 @@ public class ScrollLevel : MonoBehaviour {
 		
 		// Integer division maps level 1..9 to page 1, 10..18 to page 2; level 10 gives (9/9)+1 =
 		// 2.
-		tableIndex = System.Convert.ToInt32((lastPlayedLevel - 1) / 9) + 1;
+		tableIndex = (lastPlayedLevel - 1) / 9 + 1;
 		openLastTable(tableIndex);
 		
 	}

@@ -24,7 +24,7 @@ public class SetCamera : MonoBehaviour {
 	/// </summary>
 	public void setCameraSize(int i){
 		int num = Mathf.RoundToInt(Camera.allCameras[0].aspect * 100);
-		float aspect = ((float) num) / 100.0f;
+		float aspect = num / 100.0f;
 		
 		if (aspect == 1.5f){ //3:2
 			Camera.allCameras[0].orthographicSize = 1.99f;
@@ -60,7 +60,7 @@ public class SetCamera : MonoBehaviour {
 	}
 	public void setCameraSize(){
 		int num = Mathf.RoundToInt(Camera.allCameras[0].aspect * 100);
-		float aspect = ((float) num) / 100.0f;
+		float aspect = num / 100.0f;
 		
 		if (aspect == 1.5f){ //3:2
 			Camera.allCameras[0].orthographicSize = 1.07f;

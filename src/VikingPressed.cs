@@ -15,7 +15,7 @@ public class VikingPressed : MonoBehaviour
 		if (isPressed)
 		{
 			// Only the press-down forwards to the parent Viking; releases are ignored.
-			base.gameObject.GetComponentInParent<Viking>().OnPress();
+			gameObject.GetComponentInParent<Viking>().OnPress();
 		}
 	}
 }

@@ -46,7 +46,7 @@ public class VikingSpot : MonoBehaviour
 		col = x;
 		row = y;
 		isFull = false;
-		base.transform.localPosition = pos;
+		transform.localPosition = pos;
 	}
 
 	public void resetSpot()
